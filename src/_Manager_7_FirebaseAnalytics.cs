@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class _Manager_7_FirebaseAnalytics : _Singleton<_Manager_7_FirebaseAnalytics>
+{
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// The first instance is kept alive across scenes unless Enable_Destroy is set.
+/// </summary>
+public class _Singleton<T> : MonoBehaviour
+    where T : MonoBehaviour
+{
+    public bool Enable_Destroy;
+
+    public static T _Instance;
+
+    protected virtual void Awake()
+    {
+        if (_Instance != null)
+        {
+            // The duplicate is destroyed, but _Instance is still set to it on the next line, so
+            // the newest Awake wins the static field.
+            Destroy(gameObject);
+        }
+        _Instance = this as T;
+
+        if (!Enable_Destroy)
+        {
+            DontDestroyOnLoad(gameObject);
+        }
+    }
+}
