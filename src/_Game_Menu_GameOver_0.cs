@@ -57,7 +57,7 @@ public class _Game_Menu_GameOver_0 : MonoBehaviour
         canvas.renderMode = RenderMode.ScreenSpaceCamera;
 
         // 보상 광고 보고 이어하기 안했으면 횟수 증가
-        if (_Singleton<_Game_Data>._Instance._State_Continue == _Game_Data._Enum_State_Continue._1_No)
+        if (_Singleton<_Game_Data>._Instance._State_Continue == _Game_Data._Enum_State_Continue._1_Enable)
         {
             Count++;
         }
@@ -352,7 +352,7 @@ public class _Game_Menu_GameOver_0 : MonoBehaviour
             return;
         }
 
-        // Only the _1_No state may continue; each state is offered one continue.
+        // Only the _1_Enable state may continue; each state is offered one continue.
         if (_Singleton<_Game_Data>._Instance._State_Continue
             == _Game_Data._Enum_State_Continue._2_Finished)
         {

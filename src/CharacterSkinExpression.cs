@@ -1,0 +1,4 @@
+public enum CharacterSkinExpression
+{
+    _Idle, _Potion, _HighScore, _Dead
+}

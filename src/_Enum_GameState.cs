@@ -1,0 +1,4 @@
+public enum _Enum_GameState
+{
+    No, PlayerDead
+}

@@ -1,0 +1,4 @@
+public enum _Enum_RewardVideo
+{
+    No, Success, Skip, Fail
+}

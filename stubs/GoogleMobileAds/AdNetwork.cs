@@ -1,0 +1,30 @@
+// Stand-in for the Google Mobile Ads plug-in's common layer (GoogleMobileAds.Common): what its
+// ad types share here, the ad network's answer to a load and how long an ad stays on screen.
+using System;
+using UnityEngine;
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Common
+{
+    internal static class AdNetwork
+    {
+        // Seconds the ad network takes to answer a load.
+        public const float AnswerSeconds = 0.1f;
+
+        // Loads on a coming frame: loaded when online, failed with a message when offline.
+        public static void Load(Action loaded, Action<AdFailedToLoadEventArgs> failed)
+        {
+            StandIn.Later(AnswerSeconds, () =>
+            {
+                if (Application.internetReachability == NetworkReachability.NotReachable)
+                {
+                    failed(new AdFailedToLoadEventArgs { Message = "Network Error" });
+                }
+                else
+                {
+                    loaded();
+                }
+            });
+        }
+    }
+}

@@ -1,0 +1,151 @@
+// Stand-in for the Unity engine: the transform hierarchy, with positions, rotations and scales
+// kept consistent through parents, and the UI's rect transform.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform parentRef;
+        internal readonly List<Transform> children = new List<Transform>();
+        Vector3 localPos = Vector3.zero, localScl = Vector3.one;
+        Quaternion localRot = Quaternion.identity;
+
+        public Transform parent { get => parentRef; set => SetParent(value, true); }
+        public Transform root => parentRef == null ? this : parentRef.root;
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+
+        public void SetParent(Transform p) { SetParent(p, true); }
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (ReferenceEquals(p, parentRef)) return;
+            bool was = gameObject.activeInHierarchy;
+            Vector3 pos = position, scale = lossyScale;
+            Quaternion rot = rotation;
+            parentRef?.children.Remove(this);
+            parentRef = p;
+            p?.children.Add(this);
+            if (p != null && p.gameObject.prefab) Engine.MarkPrefab(gameObject, true);
+            if (worldPositionStays)
+            {
+                position = pos;
+                rotation = rot;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            }
+            if (was != gameObject.activeInHierarchy) Engine.HierarchyActiveChanged(gameObject, !was);
+        }
+        static float Div(float a, float b) => b == 0f ? 0f : a / b;
+
+        public int GetSiblingIndex() => parentRef == null ? 0 : parentRef.children.IndexOf(this);
+        public void SetSiblingIndex(int index)
+        {
+            if (parentRef == null) return;
+            parentRef.children.Remove(this);
+            parentRef.children.Insert(Mathf.Clamp(index, 0, parentRef.children.Count), this);
+        }
+        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+        public void SetAsFirstSibling() { SetSiblingIndex(0); }
+
+        // Direct children, inactive ones too, by name or by path.
+        public Transform Find(string path)
+        {
+            Transform t = this;
+            foreach (string part in path.Split('/'))
+            {
+                t = t.children.FirstOrDefault(c => !c.gameObject.destroyed && c.name == part);
+                if (t == null) return null;
+            }
+            return t;
+        }
+
+        public Vector3 localPosition { get => localPos; set => localPos = value; }
+        public Quaternion localRotation { get => localRot; set => localRot = value; }
+        public Vector3 localScale { get => localScl; set => localScl = value; }
+        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
+
+        public Vector3 position
+        {
+            get => parentRef == null ? localPos : parentRef.TransformPoint(localPos);
+            set => localPos = parentRef == null ? value : parentRef.InverseTransformPoint(value);
+        }
+        public Quaternion rotation
+        {
+            get => parentRef == null ? localRot : parentRef.rotation * localRot;
+            set => localRot = parentRef == null ? value : Quaternion.Inverse(parentRef.rotation) * value;
+        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 lossyScale => parentRef == null ? localScl : Vector3.Scale(parentRef.lossyScale, localScl);
+        public Vector3 up { get => rotation * Vector3.up; set => rotation = FromTo(Vector3.up, value); }
+        public Vector3 right { get => rotation * Vector3.right; set => rotation = FromTo(Vector3.right, value); }
+        public Vector3 forward => rotation * Vector3.forward;
+
+        // A turn about z that takes one direction to another (the game turns only in the plane).
+        static Quaternion FromTo(Vector3 from, Vector3 to)
+        {
+            float a = Mathf.Atan2(to.y, to.x) - Mathf.Atan2(from.y, from.x);
+            return Quaternion.Euler(0f, 0f, a * Mathf.Rad2Deg);
+        }
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 v = localPos + localRot * Vector3.Scale(localScl, p);
+            return parentRef == null ? v : parentRef.TransformPoint(v);
+        }
+        public Vector3 InverseTransformPoint(Vector3 w)
+        {
+            Vector3 v = parentRef == null ? w : parentRef.InverseTransformPoint(w);
+            v = Quaternion.Inverse(localRot) * (v - localPos);
+            return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
+        }
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+
+        public void Translate(Vector3 d) { localPos += localRot * d; }
+        public void Translate(Vector3 d, Space space) { if (space == Space.World) position += d; else Translate(d); }
+        public void Rotate(Vector3 euler) { localRot = localRot * Quaternion.Euler(euler); }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+
+        internal override void CopyFrom(Component original)
+        {
+            Transform t = (Transform)original;
+            localPos = t.localPos; localRot = t.localRot; localScl = t.localScl;
+        }
+    }
+
+    public enum Space { World, Self }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 sizeDelta = new Vector2(100f, 100f);
+        public Vector2 pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
+
+        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
+        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size;
+        }
+        public enum Axis { Horizontal, Vertical }
+
+        // The rect's corners in world space: bottom left, top left, top right, bottom right.
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            Rect r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
+            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
+            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
+        }
+
+        internal override void CopyFrom(Component original)
+        {
+            base.CopyFrom(original);
+            if (original is RectTransform r) { sizeDelta = r.sizeDelta; pivot = r.pivot; anchorMin = r.anchorMin; anchorMax = r.anchorMax; }
+        }
+    }
+}
