@@ -9,6 +9,7 @@ public static class _Scene_1_Intro
 {
     public static void Build()
     {
+        _Scene_0_Managers.Build();
         Camera cam = Obj("Main Camera", null, 0, 0).AddComponent<Camera>();
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(0, 0, -10);

@@ -87,7 +87,7 @@ public class _Debug_1_BGM : MonoBehaviour
             }
 
             // 게임 도중 배경음악 바꾸기
-            _Manager_2_Sound._Instance.BGMs_Game[0] = Array_AudioClip_BGM[i];
+            _Manager_2_Sound._Instance.BGMs_Game[_Singleton<_Data>._Instance.SkinIndex_Stage] = Array_AudioClip_BGM[i];
             _Manager_2_Sound._Instance.RunBGM_Game();
 
             break;

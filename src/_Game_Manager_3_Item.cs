@@ -49,7 +49,7 @@ public class _Game_Manager_3_Item : _Singleton<_Game_Manager_3_Item>
     Quaternion RandomDirection;
     IEnumerator Coroutine_SpawnItem, Coroutine_MoveItem;
 
-    void OnDisalbe()
+    void OnDisable()
     {
         _Reset();
     }

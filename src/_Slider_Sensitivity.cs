@@ -17,6 +17,10 @@ public class _Slider_Sensitivity : MonoBehaviour
     private Transform Trf_Joystick_Stick;
 
     private static List<_Slider_Sensitivity> List_Slider = new List<_Slider_Sensitivity>();
+    void Awake()
+    {
+        List_Slider.Add(this);
+    }
     void OnEnable()
     {
         _Sensitivity_Step = PlayerPrefs.GetInt("_Sensitivity_Step", 6);
@@ -46,7 +50,7 @@ public class _Slider_Sensitivity : MonoBehaviour
     {
         _Sensitivity_Step = PlayerPrefs.GetInt("_Sensitivity_Step", 6);
 
-        // List_Slider is iterated here, but no code shown adds to it.
+        // Every slider that has woken is refreshed.
         int count = List_Slider.Count;
         for (int i = 0; i < count; i++)
         {
