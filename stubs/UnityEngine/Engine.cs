@@ -317,10 +317,11 @@ namespace UnityEngine
                 foreach (Transform ch in src.transform.children.ToArray()) Copy(ch.gameObject, dst.transform);
                 return dst;
             }
+            bool building = Building;
             Building = true;
             GameObject root;
             try { root = Copy(source, null); }
-            finally { Building = false; }
+            finally { Building = building; }
             root.name = source.name + "(Clone)";
             foreach ((Component a, Component b) in pairs)
             {
