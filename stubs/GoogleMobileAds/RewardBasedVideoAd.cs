@@ -15,7 +15,14 @@ namespace GoogleMobileAds.Api
         // For tests only: the next video shown is closed before its end, without a reward.
         public static bool CloseNextEarly;
 
-        static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
+        static RewardBasedVideoAd instance = new RewardBasedVideoAd();
+
+        // A new device: no video loaded, nobody listening.
+        internal static void Reset()
+        {
+            instance = new RewardBasedVideoAd();
+            CloseNextEarly = false;
+        }
 
         public static RewardBasedVideoAd Instance
         {

@@ -53,7 +53,8 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject g = o as GameObject ?? (o as Component)?.gameObject;
-            if (g != null) g.transform.root.gameObject.kept = true;
+            if (g != null && g.transform.parent == null) g.kept = true;
+            else if (g != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));

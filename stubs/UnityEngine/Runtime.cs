@@ -242,6 +242,7 @@ namespace UnityEngine.SceneManagement
             Engine.Building = true;
             try { build(); }
             finally { Engine.Building = false; }
+            Canvas.PlaceAll();
             Engine.WakeAll();
         }
     }

@@ -24,6 +24,9 @@ namespace UnityEngine
             Time.timeScale = 1f; Time.frameCount = 0;
             Application.quitRequested = false;
             Input.current.Clear(); Input.queuedTouches.Clear(); Input.queuedKeys.Clear();
+            EventSystems.EventSystem.Clear();
+            GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
+            Purchasing.StandardPurchasingModule.ClearPaid();
             SceneManagement.SceneManager.Load(firstScene);
         }
 
