@@ -27,7 +27,7 @@ namespace UnityEngine
             EventSystems.EventSystem.Clear();
             GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
             Purchasing.StandardPurchasingModule.ClearPaid();
-            SceneManagement.SceneManager.Load(firstScene);
+            if (firstScene != null) SceneManagement.SceneManager.Load(firstScene);
         }
 
         public static void Frame() { Engine.Frame(FrameTime); }

@@ -326,6 +326,8 @@ namespace UnityEngine.EventSystems
                     if (!t.gameObject.activeInHierarchy) return;
                     CanvasGroup g = t.GetComponent<CanvasGroup>();
                     if (g != null && !g.blocksRaycasts) return;
+                    Mask m = t.GetComponent<Mask>();
+                    if (m != null && m.enabled && !Holds(canvas, t as RectTransform, screen)) return;
                     Graphic gr = t.GetComponent<Graphic>();
                     if (gr != null && gr.enabled && gr.raycastTarget && Holds(canvas, gr.rectTransform, screen)) hit = t.gameObject;
                     foreach (Transform c in t.children.ToArray()) Walk(c);
