@@ -19,7 +19,7 @@ namespace UnityEngine
         public Collider2D collider;
         public Vector2 point, normal;
         public float distance;
-        public Transform transform => collider != null ? collider.transform : null;
+        public Transform transform => collider == null ? null : collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform;
         public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
 
