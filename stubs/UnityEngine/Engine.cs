@@ -434,7 +434,11 @@ namespace UnityEngine
         // ---- a fresh world (a new run of the host, or a test) ----
         internal static void Reset()
         {
-            foreach (GameObject g in Objects.ToArray()) g.destroyed = true;
+            foreach (GameObject g in Objects.ToArray())
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components) c.destroyed = true;
+            }
             Objects.Clear(); Behaviours.Clear(); ToDestroy.Clear(); Coroutines.Clear();
             Awoken.Clear(); Enabled.Clear(); Started.Clear(); Assets.Clear();
             Physics2D.Colliders.Clear();
