@@ -27,10 +27,12 @@ public static class Program
 // What the player does, as typed commands.
 public static class _Host
 {
+    static readonly CultureInfo DeviceLanguage = CultureInfo.CurrentUICulture;
+
     public static void Boot()
     {
-        if (Environment.GetEnvironmentVariable("GAME_LANGUAGE") is string lang && lang.Length > 0)
-            CultureInfo.CurrentUICulture = CultureInfo.CurrentCulture = new CultureInfo(lang);
+        string lang = Environment.GetEnvironmentVariable("GAME_LANGUAGE");
+        CultureInfo.CurrentUICulture = string.IsNullOrEmpty(lang) ? DeviceLanguage : new CultureInfo(lang);
         UnityEngine.SceneManagement.SceneManager.Builders["_1_Intro"] = _Scene_1_Intro.Build;
         UnityEngine.SceneManagement.SceneManager.Builders["_2_Main"] = _Scene_2_Main.Build;
         StandIn.Boot("_1_Intro");

@@ -15,7 +15,8 @@ namespace UnityEngine
     // camera mode it stands in front of its camera, scaled to fill the camera's view.
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
+        RenderMode mode = RenderMode.ScreenSpaceOverlay;
+        public RenderMode renderMode { get => mode; set { mode = value; Place(); } }
         public Camera worldCamera;
         public float planeDistance = 100f;
         public int sortingOrder;
