@@ -16,8 +16,6 @@ public partial class _Main_Refs
 // and its canvas part: HUD, joystick, tutorial, pause and game-over menus, and the debug tools.
 public static class _Scene_2_Main_Game
 {
-    static Sprite[] Digits;
-    static GameObject Board;
     static readonly Color Dim = new Color(0f, 0f, 0f, 0.6f);
 
     public static void BuildField(_Main_Refs r)
@@ -145,13 +143,11 @@ public static class _Scene_2_Main_Game
 
     public static void BuildCanvas(_Main_Refs r, Transform canvas)
     {
-        Digits = Arts("Digit", 10, 40, 60);
-        Board = StandIn.Prefab(Img("P_NumberBoard", null, 0, 0, 40, 60).gameObject);
         RectTransform scene = UI("GameScene", canvas, 0, 0, 1080, 1920);
         r.GameScene = scene.gameObject;
 
         // 0, 1: the HUD (timer mm:ss:cc, held stars); 2: the full-screen joystick.
-        _Timer timer = Timer("HUD_Timer", scene, 60, 830);
+        _Timer timer = Timer("HUD_Timer", scene, 60, 830, true);
         RectTransform hold = UI("HUD_HoldStar", scene, -450, 830, 260, 60);
         Img("StarIcon", hold, 0, 0, 60, 60);
         _Value holdValue = Value("Value", hold, 40, 0, 200, 60);
@@ -217,7 +213,7 @@ public static class _Scene_2_Main_Game
         over.gameObject.AddComponent<_Game_Menu_GameOver_2_snsSharing>();
         Img("Dim", over, 0, 0, 1080, 1920, true).color = Dim;
         Transform panel = Img("Panel", over, 0, 0, 900, 1300, true).transform;
-        _Timer last = Timer("Timer_Last", panel, 0, 450), high = Timer("Timer_High", panel, 0, 300);
+        _Timer last = Timer("Timer_Last", panel, 0, 450, true), high = Timer("Timer_High", panel, 0, 300, true);
         _Value got = Value("Value_GetStar", panel, -150, 150, 300, 60), bonus = Value("Value_BonusStar", panel, -150, 50, 300, 60);
         Add<_Game_Menu_GameOver_1_Button>(UBtn("Button_Restart", panel, -220, -150, 300, 150, menu.Button_Restart).gameObject,
             "Prefabs_Sprite_PressedImage", new Sprite[0]);
@@ -290,13 +286,6 @@ public static class _Scene_2_Main_Game
         r.Game_Player.GetComponent<_Game_Player_Update_1_ETC>().Anchor = r.PlayerAnchor_Character.transform;
     }
 
-    static SpriteRenderer Spr(string name, Transform parent, float x, float y, int w, int h)
-    {
-        SpriteRenderer s = Obj(name, parent, x, y).AddComponent<SpriteRenderer>();
-        s.sprite = Art(name, w, h);
-        return s;
-    }
-
     static AudioSource Sound(string name, Transform parent, float length)
     {
         AudioSource a = Obj(name, parent).AddComponent<AudioSource>();
@@ -362,17 +351,6 @@ public static class _Scene_2_Main_Game
         return g;
     }
 
-    // A poll button: its own raycast image, no pressed sprites.
-    static T Btn<T>(string name, Transform parent, float x, float y, float w, float h) where T : _Button =>
-        Add<T>(Img(name, parent, x, y, w, h, true).gameObject, "Sprite_Button", new _Button.class_Sprite_Button[0]);
-
-    // A UI.Button wired to a method nothing in the scripts calls.
-    static Button UBtn(string name, Transform parent, float x, float y, float w, float h, UnityAction click)
-    {
-        Button b = Img(name, parent, x, y, w, h, true).gameObject.AddComponent<Button>();
-        b.onClick.AddListener(click);
-        return b;
-    }
 
     // The bonus button and its cover: child 0 the icon, then Number_2..Number_5.
     static GameObject Numbers(GameObject g)
@@ -382,27 +360,11 @@ public static class _Scene_2_Main_Game
         return g;
     }
 
-    // hh:mm:ss:cc with the hours hidden; the dots are found by name.
-    static _Timer Timer(string name, Transform parent, float x, float y)
-    {
-        RectTransform t = UI(name, parent, x, y, 500, 70);
-        string[] names = { "H10", "H1", "M10", "M1", "Dot1", "S10", "S1", "Dot2", "C10", "C1" };
-        Image[] d = new Image[10];
-        for (int i = 0; i < 10; i++)
-        {
-            bool dot = i == 4 || i == 7;
-            d[i] = Img(names[i], t, -225 + 50 * i, dot ? -20 : 0, dot ? 16 : 40, dot ? 16 : 60, false, dot ? null : Digits[0]);
-        }
-        d[0].enabled = d[1].enabled = false;
-        return Add<_Timer>(t.gameObject, "Image_Hour_10", d[0], "Image_Hour_1", d[1], "Image_min_10", d[2], "Image_min_1", d[3],
-            "Image_sec_10", d[5], "Image_sec_1", d[6], "Image_mSec_10", d[8], "Image_mSec_1", d[9], "Prefabs_Sprite_Number", Digits);
-    }
-
     // Digits laid out from the left edge (the pivot) of the board.
     static _Value Value(string name, Transform parent, float x, float y, float w, float h)
     {
-        RectTransform v = UI(name, parent, x, y, w, h);
-        v.pivot = new Vector2(0f, 0.5f);
-        return Add<_Value>(v.gameObject, "Prefab_NumberBoard", Board, "Prefabs_Sprite_Number", Digits);
+        _Value v = Val(name, parent, x, y, w, h);
+        ((RectTransform)v.transform).pivot = new Vector2(0f, 0.5f);
+        return v;
     }
 }

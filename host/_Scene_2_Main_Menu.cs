@@ -9,17 +9,10 @@ public static class _Scene_2_Main_Menu
 {
     const int Skins = 21, Stages = 6, Languages = 5;
     const float Step = 900f / 2.8f;
-    static GameObject Digit;
-    static Sprite[] Digits;
     static _MainScene_Skin_0 SkinMenu;
 
     public static void Build(_Main_Refs r, Transform canvas)
     {
-        Digits = Arts("Digit", 11, 40, 60);
-        Digit = UI("P_Digit", null, 0, 0, 40, 60).gameObject;
-        Digit.AddComponent<Image>().raycastTarget = false;
-        StandIn.Prefab(Digit);
-
         Transform main = UI("MainScene", canvas, 0, 0, 1080, 1920);
         r.MainScene = main.gameObject;
 
@@ -292,20 +285,10 @@ public static class _Scene_2_Main_Menu
         return Img(name, dim.transform, 0, 0, w, h, true).transform;
     }
 
-    static T Btn<T>(string name, Transform parent, float x, float y, float w, float h = 0) where T : _Button =>
-        Add<T>(Img(name, parent, x, y, w, h > 0 ? h : w, true).gameObject, "Sprite_Button", new _Button.class_Sprite_Button[0]);
-
     static T Icon<T>(T b) where T : _Button
     {
         RectTransform r = (RectTransform)b.transform;
         b.Icon = Img("Icon", r, 0, 0, r.sizeDelta.x * 0.6f, r.sizeDelta.y * 0.6f);
-        return b;
-    }
-
-    static Button UBtn(string name, Transform parent, float x, float y, float w, float h, UnityAction click = null)
-    {
-        Button b = Img(name, parent, x, y, w, h, true).gameObject.AddComponent<Button>();
-        if (click != null) b.onClick.AddListener(click);
         return b;
     }
 
@@ -314,24 +297,5 @@ public static class _Scene_2_Main_Menu
         Image m = Img(name, parent, x, y, 50, 50);
         m.gameObject.AddComponent<_ExcMark_Blink>();
         return m;
-    }
-
-    static _Value Val(string name, Transform parent, float x, float y, float w, float h) =>
-        Add<_Value>(UI(name, parent, x, y, w, h).gameObject, "Prefab_NumberBoard", Digit, "Prefabs_Sprite_Number", Digits);
-
-    // mm:ss shown; the hour and hundredth digits exist but stay disabled
-    static _Timer Timer(string name, Transform parent, float x, float y)
-    {
-        Transform t = UI(name, parent, x, y, 260, 60);
-        _Timer c = Add<_Timer>(t.gameObject, "Prefabs_Sprite_Number", Digits);
-        string[] f = { "Image_Hour_10", "Image_Hour_1", "Image_min_10", "Image_min_1", "Image_sec_10", "Image_sec_1", "Image_mSec_10", "Image_mSec_1" };
-        float[] xs = { -165, -120, -75, -30, 30, 75, 120, 165 };
-        for (int i = 0; i < 8; i++)
-        {
-            Image d = Img(f[i].Substring(6), t, xs[i], 0, 40, 60, false, Digits[0]);
-            d.enabled = i >= 2 && i < 6;
-            SetField(c, f[i], d);
-        }
-        return c;
     }
 }

@@ -10,16 +10,9 @@ public static class _Scene_2_Main_World
     static _Main_Manager_4_Object objects;
     static _Main_Manager_6_BackgroundObject backgroundObjects;
     static _Main_Camera mainCamera;
-    static Sprite[] digits;
-    static GameObject numberBoard;
 
     public static void BuildManagers(_Main_Refs r, Transform managers)
     {
-        digits = Arts("Popup_Digit", 10, 50, 70);
-        numberBoard = UI("P_NumberBoard", null, 0, 0, 50, 70).gameObject;
-        numberBoard.AddComponent<Image>().raycastTarget = false;
-        StandIn.Prefab(numberBoard);
-
         background = Add<_Main_Manager_2_Background>(Obj("_Main_Manager_2_Background", managers), "Enable_Destroy", true);
         Add<_Main_Manager_3_Popup>(Obj("_Main_Manager_3_Popup", managers), "Enable_Destroy", true,
             "Prefab_Popup_1_BuySkin", BuySkin(), "Prefab_Popup_2_BonusStar", BonusStar(),
@@ -108,42 +101,12 @@ public static class _Scene_2_Main_World
 
     // ---- small builders ----
 
-    static SpriteRenderer Spr(string name, Transform parent, float x, float y, int w, int h, int order = -90)
-    {
-        SpriteRenderer s = Obj(name, parent, x, y).AddComponent<SpriteRenderer>();
-        s.sprite = Art(name, w, h);
-        s.sortingOrder = order;
-        return s;
-    }
-
-    static T Btn<T>(string name, Transform parent, float x, float y, float w, float h) where T : _Button
-        => Add<T>(Img(name, parent, x, y, w, h, true).gameObject, "Sprite_Button", new _Button.class_Sprite_Button[0]);
-
     static Transform Panel(string name, float h = 760) => Img(name, null, 0, 0, 900, h, true).transform;
 
     static Image Off(Image i)
     {
         i.gameObject.SetActive(false);
         return i;
-    }
-
-    static _Value Val(string name, Transform parent, float x, float y, float w)
-        => Add<_Value>(UI(name, parent, x, y, w, 84).gameObject, "Prefab_NumberBoard", numberBoard, "Prefabs_Sprite_Number", digits,
-            "Type", _Value.Array._1_Left);
-
-    // mm:ss; the hour and hundredth digits are there but disabled.
-    static _Timer Timer(string name, Transform parent, float x, float y)
-    {
-        Transform t = UI(name, parent, x, y, 400, 80);
-        string[] n = { "H10", "H1", "M10", "M1", "S10", "S1", "C10", "C1" };
-        Image[] d = new Image[8];
-        for (int i = 0; i < 8; i++)
-        {
-            d[i] = Img(n[i], t, -175 + 50 * i, 0, 40, 70, false, digits[0]);
-            d[i].enabled = i >= 2 && i <= 5;
-        }
-        return Add<_Timer>(t.gameObject, "Image_Hour_10", d[0], "Image_Hour_1", d[1], "Image_min_10", d[2], "Image_min_1", d[3],
-            "Image_sec_10", d[4], "Image_sec_1", d[5], "Image_mSec_10", d[6], "Image_mSec_1", d[7], "Prefabs_Sprite_Number", digits);
     }
 
     // ---- popup prefabs (root = panel with the popup script; Text_* are direct children, off) ----
@@ -153,7 +116,7 @@ public static class _Scene_2_Main_World
         Transform p = Panel("P_Popup_1_BuySkin");
         Img("Text", p, 0, 220, 700, 120);
         Img("Star", p, -160, 40, 100, 100);
-        _Value pay = Val("Value_Pay", p, 0, 40, 300);
+        _Value pay = Val("Value_Pay", p, 0, 40, 300, 84);
         Add<_Popup_1_Agree_2_BuySkin>(p.gameObject, "_1_Button_Agree", Btn<_Button_Rect>("Button_Agree", p, 0, -220, 420, 140),
             "_0_Button_Exit", Btn<_Button_CirCle>("Button_Exit", p, 400, 330, 120, 120), "IsExitGamePopup", false, "_2_Value_Pay", pay);
         return StandIn.Prefab(p.gameObject);
@@ -165,7 +128,7 @@ public static class _Scene_2_Main_World
         Off(Img("Text_1_MainScen", p, 0, 220, 700, 120));
         Off(Img("Text_2_Skin", p, 0, 220, 700, 120));
         Img("Star", p, -160, 40, 100, 100);
-        _Value stars = Val("Value_BonusStar", p, 0, 40, 300);
+        _Value stars = Val("Value_BonusStar", p, 0, 40, 300, 84);
         _Button_Rect agree = Btn<_Button_Rect>("Button_Agree", p, 0, -220, 420, 140);
         Image cover = Img("Cover", agree.transform, 0, 0, 420, 140);
         cover.color = new Color(0f, 0f, 0f, 0.5f);
