@@ -232,7 +232,7 @@ public static class _Scene_2_Main_Game
         UBtn("Button_Ranking", panel, 220, -530, 300, 120, menu.Button_GoogleRanking);
         GameObject mark = Img("Debug_HidePopup_Mark", panel, 400, 600, 40, 40).gameObject;
         Transform fireworks = UI("Effect_Particle", over, 0, 300, 10, 10);
-        for (int i = 0; i < 3; i++) Obj("Firework_" + i, fireworks, -300 + 300 * i, 0).AddComponent<ParticleSystem>().playOnAwake = false;
+        for (int i = 0; i < 3; i++) Obj("Firework_" + i, fireworks, -300 + 300 * i, 0).AddComponent<ParticleSystem>();
         Image review = Img("Review", over, 0, 0, 1080, 1920, true);
         review.color = Dim;
         _Popup_Size_Control size = Img("Review_Panel", review.transform, 0, 0, 700, 500, true).gameObject.AddComponent<_Popup_Size_Control>();

@@ -24,7 +24,6 @@ namespace UnityEngine
         }
 
         public byte[] EncodeToPNG() => Png.Blank(width, height);
-        public void Apply() { }
     }
 
     // A blank PNG of a given size (one colour, no picture).
@@ -83,7 +82,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
         public Material material;
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
@@ -92,7 +90,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
         public SpriteMaskInteraction maskInteraction;
         public override Bounds bounds
         {
@@ -113,8 +110,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
-        public Color backgroundColor = Color.black;
 
         public static Camera main
         {
@@ -132,29 +127,19 @@ namespace UnityEngine
             float halfH = orthographicSize, halfW = orthographicSize * Screen.width / Screen.height;
             return new Vector3((local.x / halfW * 0.5f + 0.5f) * Screen.width, (local.y / halfH * 0.5f + 0.5f) * Screen.height, local.z);
         }
-
-        public Vector3 ScreenToWorldPoint(Vector3 screen)
-        {
-            float halfH = orthographicSize, halfW = orthographicSize * Screen.width / Screen.height;
-            Vector3 local = new Vector3((screen.x / Screen.width - 0.5f) * 2f * halfW, (screen.y / Screen.height - 0.5f) * 2f * halfH, screen.z);
-            return transform.position + transform.rotation * local;
-        }
     }
 
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public int particleCount { get; private set; }
-        public bool playOnAwake = true;
-        public void Play() { isPlaying = true; particleCount = 1; }
+        public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Clear() { particleCount = 0; }
+        public void Clear() { }
     }
 
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        public void Play(string state) { }
     }
 
     public class AudioClip : Object
@@ -168,12 +153,11 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f, pitch = 1f, time;
-        public bool loop, mute, playOnAwake = true;
+        public bool loop, playOnAwake = true;
         [NonSerialized] bool playing, paused;
         [NonSerialized] float startedAt;
         public bool isPlaying => playing && !paused && (loop || clip == null || Time.realtimeSinceStartup - startedAt < clip.length / Mathf.Max(0.01f, Mathf.Abs(pitch)));
         public void Play() { playing = true; paused = false; startedAt = Time.realtimeSinceStartup; }
-        public void PlayOneShot(AudioClip c) { }
         public void Pause() { if (playing && !paused) { paused = true; time = Time.realtimeSinceStartup - startedAt; } }
         public void UnPause() { if (paused) { paused = false; startedAt = Time.realtimeSinceStartup - time; } }
         public void Stop() { playing = false; paused = false; }
@@ -190,7 +174,7 @@ namespace UnityEngine
     }
 
     // Reads a local file (file:// addresses) into bytes and a texture, done on a coming frame.
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         public readonly string url;
         public string error;
@@ -218,6 +202,5 @@ namespace UnityEngine
                 return t;
             }
         }
-        public void Dispose() { }
     }
 }

@@ -10,11 +10,6 @@ namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
     public class Object
     {
@@ -48,7 +43,6 @@ namespace UnityEngine
             if (t > 0f) StandIn.Later(t, () => Engine.ToDestroy.Add(o));
             else Engine.ToDestroy.Add(o);
         }
-        public static void DestroyImmediate(Object o) { if (!IsNull(o)) Engine.DestroyNow(o); }
 
         public static void DontDestroyOnLoad(Object o)
         {
@@ -58,7 +52,6 @@ namespace UnityEngine
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static Object[] FindObjectsOfType(Type type) => Engine.Find(type, true);
     }
 
@@ -142,7 +135,6 @@ namespace UnityEngine
             }
             return Engine.Objects.FirstOrDefault(g => !g.destroyed && !g.prefab && g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) => Engine.Objects.FirstOrDefault(g => !g.destroyed && !g.prefab && g.tag == tag && g.activeInHierarchy);
     }
 
     public class Component : Object
@@ -217,11 +209,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
         public void StopAllCoroutines() { Engine.StopCoroutines(c => c.owner == this); }
 
-        public void Invoke(string methodName, float time)
-        {
-            StandIn.Later(time, () => { if (this) Engine.FindMethod(GetType(), methodName)?.Invoke(this, null); });
-        }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -268,13 +255,6 @@ namespace UnityEngine
                 return false;
             }
         }
-    }
-
-    public class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
     }
 
     public class AsyncOperation : YieldInstruction

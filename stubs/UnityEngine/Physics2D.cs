@@ -7,11 +7,7 @@ namespace UnityEngine
 {
     public class Rigidbody2D : Component
     {
-        public Vector2 velocity;
-        public float gravityScale = 1f, angularVelocity;
-        public bool isKinematic, simulated = true;
-        public float rotation { get => transform.eulerAngles.z; set => transform.eulerAngles = new Vector3(0, 0, value); }
-        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
+        public bool isKinematic;
     }
 
     public struct RaycastHit2D
@@ -43,7 +39,6 @@ namespace UnityEngine
         internal abstract Vector2[] Outline(Vector2 shift);
         internal Vector2 World(Vector2 local, Vector2 shift) => (Vector2)transform.TransformPoint(local + offset) + shift;
 
-        public bool OverlapPoint(Vector2 p) => Physics2D.Inside(p, Outline(Vector2.zero));
 
         // Sweeps this collider along a direction and lists what it would touch, nearest first.
         public int Cast(Vector2 direction, RaycastHit2D[] results, float distance)
@@ -109,9 +104,6 @@ namespace UnityEngine
     public class PolygonCollider2D : Collider2D
     {
         public Vector2[] points = new Vector2[0];
-        public int pathCount => 1;
-        public Vector2[] GetPath(int index) => points;
-        public void SetPath(int index, Vector2[] path) { points = path; }
         internal override Vector2[] Outline(Vector2 shift) => points.Select(p => World(p, shift)).ToArray();
     }
 

@@ -11,21 +11,17 @@ namespace UnityEngine
     public static class Time
     {
         public static float time, deltaTime, unscaledTime, unscaledDeltaTime, realtimeSinceStartup;
-        public static float timeScale = 1f, fixedDeltaTime = 0.02f;
+        public static float timeScale = 1f;
         public static int frameCount;
-        public static float smoothDeltaTime => deltaTime;
     }
 
     public enum SystemLanguage { English, Korean, Japanese, ChineseSimplified, ChineseTraditional, Chinese, Unknown }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { Android, IPhonePlayer }
 
     public static class Application
     {
         public static int targetFrameRate = -1;
         public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static bool quitRequested;
 
         // The device's saved files: GAME_DATA, else a folder beside the program.
@@ -75,7 +71,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1080, height = 1920;
-        public static float dpi = 420f;
     }
 
     public enum KeyCode { None, Escape, Space, Return }
@@ -97,14 +92,8 @@ namespace UnityEngine
         internal static readonly Dictionary<int, Vector2?> queuedTouches = new Dictionary<int, Vector2?>();
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
         public static int touchCount => current.Count;
         public static Touch[] touches => current.ToArray();
-        public static Touch GetTouch(int index) => current[index];
-        public static bool GetMouseButtonDown(int button) => current.Any(t => t.phase == TouchPhase.Began);
-        public static bool GetMouseButton(int button) => current.Count > 0;
-        public static Vector3 mousePosition => current.Count > 0 ? (Vector3)current[0].position : Vector3.zero;
-        public static bool multiTouchEnabled = true;
 
         // The touches of this frame: each queued finger begins, moves or ends.
         internal static void BeginFrame()
@@ -183,7 +172,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
     public static class Resources
@@ -196,21 +184,11 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
-
     public static class SceneManager
     {
         // The code that builds each scene, by name; the start hands it in.
         public static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>();
         static readonly List<(string, AsyncOperation)> loading = new List<(string, AsyncOperation)>();
-        static string active = "";
-
-        public static Scene GetActiveScene() => new Scene { name = active };
-
-        public static void LoadScene(string name) { Load(name); }
 
         public static AsyncOperation LoadSceneAsync(string name)
         {
@@ -238,7 +216,6 @@ namespace UnityEngine.SceneManagement
             if (!Builders.TryGetValue(name, out Action build)) throw new ArgumentException($"Scene '{name}' couldn't be loaded.");
             foreach (GameObject g in Engine.Objects.ToArray())
                 if (!g.destroyed && g.transform.parent == null && !g.kept) Engine.DestroyNow(g);
-            active = name;
             Engine.Building = true;
             try { build(); }
             finally { Engine.Building = false; }

@@ -49,7 +49,6 @@ namespace UnityEngine
             parentRef.children.Insert(Mathf.Clamp(index, 0, parentRef.children.Count), this);
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         // Direct children, inactive ones too, by name or by path.
         public Transform Find(string path)
@@ -102,12 +101,7 @@ namespace UnityEngine
             v = Quaternion.Inverse(localRot) * (v - localPos);
             return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
-        public void Translate(Vector3 d) { localPos += localRot * d; }
-        public void Translate(Vector3 d, Space space) { if (space == Space.World) position += d; else Translate(d); }
-        public void Rotate(Vector3 euler) { localRot = localRot * Quaternion.Euler(euler); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         internal override void CopyFrom(Component original)
         {
@@ -116,7 +110,6 @@ namespace UnityEngine
         }
     }
 
-    public enum Space { World, Self }
 
     public class RectTransform : Transform
     {
@@ -125,12 +118,6 @@ namespace UnityEngine
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
 
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size;
-        }
-        public enum Axis { Horizontal, Vertical }
 
         // The rect's corners in world space: bottom left, top left, top right, bottom right.
         public void GetWorldCorners(Vector3[] corners)

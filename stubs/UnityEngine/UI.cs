@@ -20,7 +20,6 @@ namespace UnityEngine
         public Camera worldCamera;
         public float planeDistance = 100f;
         public int sortingOrder;
-        public bool overrideSorting;
 
         public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
 
@@ -57,11 +56,6 @@ namespace UnityEngine
         }
     }
 
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha = 1f;
-        public bool interactable = true, blocksRaycasts = true;
-    }
 }
 
 namespace UnityEngine.UI
@@ -74,38 +68,27 @@ namespace UnityEngine.UI
         public RectTransform rectTransform => transform as RectTransform;
         public Canvas canvas => GetComponentInParent<Canvas>();
         public virtual void SetNativeSize() { }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable = true;
     }
 
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
-        public Sprite overrideSprite;
         public Type type;
-        public float fillAmount = 1f;
-        public bool preserveAspect;
         public override void SetNativeSize()
         {
             if (sprite != null && rectTransform != null) rectTransform.sizeDelta = sprite.rect.size;
         }
     }
 
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
-    }
-
     public class Text : MaskableGraphic
     {
         public string text = "";
         public int fontSize = 14;
-        public Font font;
         public TextAnchor alignment;
     }
 
@@ -116,14 +99,13 @@ namespace UnityEngine.UI
 
     public struct SpriteState
     {
-        public Sprite highlightedSprite, pressedSprite, disabledSprite, selectedSprite;
+        public Sprite pressedSprite;
     }
 
     public class Selectable : Behaviour, IPointerDownHandler, IPointerUpHandler
     {
         public bool interactable = true;
         public SpriteState spriteState;
-        public Graphic targetGraphic;
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
     }
@@ -325,8 +307,6 @@ namespace UnityEngine.EventSystems
                 void Walk(Transform t)
                 {
                     if (!t.gameObject.activeInHierarchy) return;
-                    CanvasGroup g = t.GetComponent<CanvasGroup>();
-                    if (g != null && !g.blocksRaycasts) return;
                     Mask m = t.GetComponent<Mask>();
                     if (m != null && m.enabled && !Holds(canvas, t as RectTransform, screen)) return;
                     Graphic gr = t.GetComponent<Graphic>();
