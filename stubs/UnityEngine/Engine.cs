@@ -60,12 +60,14 @@ namespace UnityEngine
                 if (c is MonoBehaviour b && !b.destroyed && Awoken.Contains(b)) Call(b, name, arg);
         }
 
-        internal static void Added(Component c)
+        // A new component joins the loop; outside a scene's build it wakes at once, unless the
+        // caller wakes a whole clone after registering all of it.
+        internal static void Added(Component c, bool wake = true)
         {
             if (c is Collider2D col) Physics2D.Colliders.Add(col);
             if (!(c is Behaviour b)) return;
             Behaviours.Add(b);
-            if (!Building && c.gameObjectRef.activeInHierarchy) Wake(b);
+            if (wake && !Building && c.gameObjectRef.activeInHierarchy) Wake(b);
         }
 
         static void Wake(Behaviour b)
@@ -317,11 +319,7 @@ namespace UnityEngine
                 foreach (Transform ch in src.transform.children.ToArray()) Copy(ch.gameObject, dst.transform);
                 return dst;
             }
-            bool building = Building;
-            Building = true;
-            GameObject root;
-            try { root = Copy(source, null); }
-            finally { Building = building; }
+            GameObject root = Copy(source, null);
             root.name = source.name + "(Clone)";
             foreach ((Component a, Component b) in pairs)
             {
@@ -332,8 +330,7 @@ namespace UnityEngine
             if (parent != null) { root.transform.parentRef = parent; parent.children.Add(root.transform); if (parent.gameObject.prefab) MarkPrefab(root, true); }
             if (position.HasValue) root.transform.position = position.Value;
             if (rotation.HasValue) root.transform.rotation = rotation.Value;
-            foreach ((Component _, Component b) in pairs) if (b is Collider2D col) Physics2D.Colliders.Add(col);
-            foreach ((Component _, Component b) in pairs) if (b is Behaviour bb) Behaviours.Add(bb);
+            foreach ((Component _, Component b) in pairs) Added(b, false);
             if (!Building && root.activeInHierarchy)
                 foreach ((Component _, Component b) in pairs) if (b is Behaviour bb) Wake(bb);
             return map[original];
