@@ -59,7 +59,7 @@ public static class _Scene_2_Main_Game
         Vector2[] octagon = new Vector2[8];
         for (int i = 0; i < 8; i++) octagon[i] = new Vector2(Mathf.Cos(i * Mathf.PI / 4f), Mathf.Sin(i * Mathf.PI / 4f)) * 0.35f;
         col.points = octagon;
-        _Character_Skin_SpriteRenderer skin = Skin(player.transform);
+        _Character_Skin_SpriteRenderer skin = Character("Skin", player.transform, 0.35f);
         skin.transform.GetChild(0).gameObject.AddComponent<_Game_Player_2_MainSprite>();
         GameObject shield = Spr("Effect_Shield", player.transform, 0, 0, 120, 120).gameObject;
         shield.AddComponent<_Game_Player_Update_2_Shield>();
@@ -132,7 +132,7 @@ public static class _Scene_2_Main_Game
 
         // The passer-by who drops them.
         GameObject other = Obj("Other", root);
-        _Character_Skin_SpriteRenderer otherSkin = Skin(other.transform);
+        _Character_Skin_SpriteRenderer otherSkin = Character("Skin", other.transform, 0.35f);
         other.SetActive(false);
         Add<_Game_Manager_3_Item>(managers, "Enable_Destroy", true, "_1_Star_Gold", gold, "_2_Star_Slivor", silver, "_3_Star_Bronze", bronze,
             "_Item_1_Shield", shieldItem, "_Item_2_Potion", potion, "_Item_3_Ice", iceItem, "_Item_3_Ice_1_Effect", ice,
@@ -292,20 +292,6 @@ public static class _Scene_2_Main_Game
         a.clip = Clip(name, length);
         a.playOnAwake = false;
         return a;
-    }
-
-    // A world character: main sprite, photo mask and cover (skin art is 256 px, shown at 0.9 unit).
-    static _Character_Skin_SpriteRenderer Skin(Transform parent)
-    {
-        GameObject g = Obj("Skin", parent);
-        g.transform.localScale = Vector3.one * 0.35f;
-        SpriteRenderer main = Spr("MainImage", g.transform, 0, 0, 256, 256);
-        GameObject mask = Obj("Mask", g.transform);
-        mask.AddComponent<SpriteMask>().sprite = Art("SkinMask", 256, 256);
-        mask.SetActive(false);
-        SpriteRenderer cover = Spr("Photo_Cover", g.transform, 0, 0, 256, 256);
-        cover.enabled = false;
-        return Add<_Character_Skin_SpriteRenderer>(g, "MainImage", main, "Mask", mask, "Photo_Cover", cover);
     }
 
     static GameObject ArrowPrefab()

@@ -77,14 +77,7 @@ public static class _Scene_2_Main_World
 
         // The big background character (not under the background: the camera scales both).
         r.PlayerAnchor = Obj("PlayerAnchor", null, 0, -7.3f);
-        GameObject character = Obj("Character", r.PlayerAnchor.transform);
-        SpriteRenderer main = Spr("MainImage", character.transform, 0, 0, 256, 256, -80);
-        GameObject photoMask = Obj("Mask", character.transform);
-        photoMask.AddComponent<SpriteMask>().sprite = Art("Character_Mask", 220, 220);
-        photoMask.SetActive(false);
-        SpriteRenderer cover = Spr("Photo_Cover", character.transform, 0, 0, 220, 220, -79);
-        cover.enabled = false;
-        r.PlayerAnchor_Character = Add<_Character_Skin_SpriteRenderer>(character, "MainImage", main, "Mask", photoMask, "Photo_Cover", cover);
+        r.PlayerAnchor_Character = Character("Character", r.PlayerAnchor.transform, 1f);
         Set(background, "_Skin_Player", r.PlayerAnchor_Character, "SpRend_BG", r.BG);
         mainCamera = Add<_Main_Camera>(cam.gameObject, "Background", r.World_Background.transform, "PlayerAnchor", r.PlayerAnchor.transform);
     }
