@@ -124,11 +124,12 @@ namespace UnityEngine
         {
             Collider2D[] live = Colliders.Where(c => c.Live).ToArray();
             Vector2[][] shapes = live.Select(c => c.Outline(Vector2.zero)).ToArray();
+            Rigidbody2D[] bodies = live.Select(c => c.attachedRigidbody).ToArray();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Length; i++)
                 for (int j = i + 1; j < live.Length; j++)
                 {
-                    Rigidbody2D ra = live[i].attachedRigidbody, rb = live[j].attachedRigidbody;
+                    Rigidbody2D ra = bodies[i], rb = bodies[j];
                     if (ra == null && rb == null || ra == rb) continue;
                     if (Overlap(shapes[i], shapes[j])) now.Add((live[i], live[j]));
                 }
