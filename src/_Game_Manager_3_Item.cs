@@ -49,7 +49,7 @@ public class _Game_Manager_3_Item : _Singleton<_Game_Manager_3_Item>
     Quaternion RandomDirection;
     IEnumerator Coroutine_SpawnItem, Coroutine_MoveItem;
 
-    void OnDisable()
+    void OnDisalbe()
     {
         _Reset();
     }
@@ -391,7 +391,7 @@ public class _Game_Manager_3_Item : _Singleton<_Game_Manager_3_Item>
         item.transform.localEulerAngles = Vector3.zero;
 
         // The item stays on the field with _Item_Remain still true, so the spawner stays paused
-        // until it is taken.
+        // until it is taken or its lifetime runs out.
         Coroutine_MoveItem = null;
     }
 }

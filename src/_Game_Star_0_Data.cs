@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds a star amount; LifeTime and Update do nothing in the code shown.
+/// Holds a star amount; a star left lying hides after LifeTime seconds, as the items do.
 /// </summary>
 public class _Game_Star_0_Data : MonoBehaviour
 {
@@ -11,6 +11,18 @@ public class _Game_Star_0_Data : MonoBehaviour
 
     private void Update()
     {
-        
+        LifeTime -= Time.deltaTime;
+        if (LifeTime <= 0)
+        {
+            gameObject.SetActive(false);
+        }
+    }
+
+    private void OnDisable()
+    {
+        // Collected or expired, no item is left: reset the star for reuse.
+        _Singleton<_Game_Manager_3_Item>._Instance._Item_Remain = false;
+        transform.localPosition = Vector3.zero;
+        LifeTime = 4.5f;
     }
 }

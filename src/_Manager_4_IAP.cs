@@ -55,7 +55,6 @@ public class _Manager_4_IAP : _Singleton<_Manager_4_IAP>,
 
     public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
-        if (product.definition.id == No_AD) { _Singleton<_Main_Manager_3_Popup>._Instance._OpenPopup_6_1_Fail_RemoveAds(); }
         return;
     }
 

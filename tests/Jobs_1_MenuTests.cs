@@ -275,20 +275,22 @@ public class Jobs_1_MenuTests
     {
         Env.Fresh();
         Env.Start();
-        // Unpaid: the store is asked, and the failure popup opens.
+        // Unpaid: the store is asked and nothing is granted; the button stays, play shows the banner.
         Do("tap Button_RemoveAds;wait 0.5");
-        Assert.True(Env.Reported("[IAP] purchase of da_iap_noad not paid") && Env.Active("Text_1_Fail_RemoveAds"));
+        Assert.True(Env.Reported("[IAP] purchase of da_iap_noad not paid") && !Env.Active("Text_1_Fail_RemoveAds"));
+        Assert.True(!PlayerPrefs.HasKey("Restored") && Env.Active("Button_RemoveAds"));
         int n = StandIn.Reports.Count;
-        Do("tap Button_Exit;wait 0.5;tap Button_Play;wait 1");
+        Do("tap Button_Play;wait 1");
         Assert.True(Since(n, "[Ads] banner shown"));
         Do("tap Button_checkStart;tap Button_checkStart;tap Button_Pause;wait 0.5;tap Button_GoToMain;wait 2");
 
-        // Paid in the store's dialog: the banner hides, the button goes, play shows no banner.
+        // Paid in the store's dialog: ads are removed, the banner hides, the button goes, play shows no banner.
         Do("tap Button_RemoveAds");
         StandardPurchasingModule.MarkPaid("da_iap_noad");
         n = StandIn.Reports.Count;
         Do("wait 0.5");
         Assert.True(Since(n, "[IAP] purchase of da_iap_noad paid") && Since(n, "[Ads] banner hidden") && !Env.Active("Button_RemoveAds"));
+        Assert.True(PlayerPrefs.HasKey("Restored") && !PlayerPrefs.HasKey("RestoreButton"));
         Do("tap Button_Play;wait 1");
         Assert.True(Env.Active("Button_checkStart") && !Since(n, "[Ads] banner shown"));
         Env.NoErrors();

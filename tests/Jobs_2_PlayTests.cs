@@ -190,6 +190,12 @@ public class Jobs_2_PlayTests
         Steer(Safe);
         Env.Do("tap Pattern_01");
         Assert.True(Cleared(2.2f) && !Dead && Env.Active("Effect_Laser"));
+        Env.Do("tap Debug_PatternList");
+
+        // A star left lying leaves after its lifetime, and the next passer-by comes.
+        GameObject left = Drop(0, 0, 0, 0);
+        Assert.True(Until(() => !left.activeSelf, 4.5f) && !m._Item_Remain && left.transform.localPosition == Vector3.zero);
+        Assert.True(Until(() => other.activeSelf, 5.5f));
         Env.NoErrors();
     }
 
@@ -364,9 +370,13 @@ public class Jobs_2_PlayTests
     [Fact]
     public void J19_Debug_tools()
     {
-        Begin(false);
+        // On a bought theme (sea), the music list: a clip's button switches the music.
+        Env.Fresh();
+        PlayerPrefs.SetInt("HaveSkin_Stage1", 1);
+        PlayerPrefs.SetInt("SkinIndex_Stage", 1);
+        Env.Start();
         AudioSource bgm = _Manager_2_Sound._Instance.Child_BGM;
-        // The music list: a clip's button switches the music.
+        Assert.Equal("BGM_sea", bgm.clip.name);
         Env.Do("tap Button_ShowList", "wait 1");
         var clips = Env.Get<Transform>("Button_ShowList").GetComponentsInChildren<_Debug_0_Button>();
         Assert.True(clips.Length == 6 && Time.timeScale == 0);
