@@ -83,18 +83,22 @@ public static class _Host
         StandIn.Touch(0, null); StandIn.Touch(1, null); StandIn.Frame();
     }
 
-    // The active object of that name (or path): the first found, the topmost root first.
+    // The active object of that name (or path): the first found, the topmost root first;
+    // "name#2" is the second active object of that name.
     public static GameObject Find(string name)
     {
-        GameObject g = GameObject.Find(name);
+        int n = name.LastIndexOf('#');
+        GameObject g = n < 0 ? GameObject.Find(name) : UnityEngine.Object.FindObjectsOfType<GameObject>()
+            .Where(x => x.name == name.Substring(0, n)).ElementAtOrDefault(int.Parse(name.Substring(n + 1)) - 1);
         if (g == null) throw new ArgumentException("no active object named " + name);
         return g;
     }
 
     // Where an object's centre lies on the screen.
-    public static Vector2 Centre(string name)
+    public static Vector2 Centre(string name) => Centre(Find(name));
+
+    static Vector2 Centre(GameObject g)
     {
-        GameObject g = Find(name);
         if (g.transform is RectTransform r)
         {
             Rect rc = r.rect;
@@ -109,13 +113,13 @@ public static class _Host
 
     public static string Show(string name)
     {
-        GameObject g = GameObject.Find(name);
+        GameObject g = name.Contains('#') ? Find(name) : GameObject.Find(name);
         if (g == null)
         {
             g = Resources.FindObjectsOfTypeAll(typeof(GameObject)).Cast<GameObject>().FirstOrDefault(x => x.name == name);
             if (g == null) return name + ": none";
         }
-        List<string> lines = new List<string> { $"{g.name}: active {g.activeInHierarchy} (self {g.activeSelf}), at {g.transform.position}, screen {(g.activeInHierarchy ? Centre(g.name).ToString() : "-")}" };
+        List<string> lines = new List<string> { $"{g.name}: active {g.activeInHierarchy} (self {g.activeSelf}), at {g.transform.position}, screen {(g.activeInHierarchy ? Centre(g).ToString() : "-")}" };
         foreach (Component c in g.GetComponents<Component>())
         {
             List<string> fields = new List<string>();
@@ -123,6 +127,7 @@ public static class _Host
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.Name.Contains("<")) fields.Add(f.Name + "=" + Value(f.GetValue(c)));
             if (c is Behaviour b) fields.Insert(0, "enabled=" + b.enabled);
+            if (c is ParticleSystem ps) fields.Insert(0, "isPlaying=" + ps.isPlaying);
             lines.Add("  " + c.GetType().Name + " { " + string.Join(", ", fields) + " }");
         }
         return string.Join(Environment.NewLine, lines);

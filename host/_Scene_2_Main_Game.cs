@@ -27,6 +27,7 @@ public static class _Scene_2_Main_Game
         // passer-by walks out of.
         r.Field = Obj("Field", root);
         r.Field_Floor = Spr("Floor", r.Field.transform, 0, 0, 940, 940);
+        Add<_Image_SpriteRender>(r.Field_Floor.gameObject, "Type", _Image.Type_Skin.Stage, "Prefabs_Sprite", Arts("Floor", 6, 940, 940));
         r.Field_Shapes = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
@@ -197,6 +198,8 @@ public static class _Scene_2_Main_Game
         _Button outside = Btn<_Button_Rect>("OutSide", pauseMenu, 0, 0, 1080, 1920);
         outside.GetComponent<Image>().color = Dim;
         Image inside = Img("InSide", pauseMenu, 0, 0, 700, 600, true);
+        Image paused = Img("Text_Pause", inside.transform, 0, 180, 400, 100);
+        Add<_Blink>(paused.gameObject, "Image_Color", paused);
         Image countdown = Img("Countdown", pauseMenu, 0, 0, 200, 200);
         countdown.enabled = false;
         _Game_Menu_Pause pauseData = Add<_Game_Menu_Pause>(pauseMenu.gameObject, "Enable_Destroy", true,
@@ -213,6 +216,10 @@ public static class _Scene_2_Main_Game
         over.gameObject.AddComponent<_Game_Menu_GameOver_2_snsSharing>();
         Img("Dim", over, 0, 0, 1080, 1920, true).color = Dim;
         Transform panel = Img("Panel", over, 0, 0, 900, 1300, true).transform;
+        RectTransform frame = UI("Frame_Stage", panel, 0, 580, 900, 140);
+        GameObject[] frames = new GameObject[6];
+        for (int i = 0; i < 6; i++) frames[i] = Img("Frame_Stage_" + i, frame, 0, 0, 900, 140).gameObject;
+        Add<_Image_Field>(frame.gameObject, "Type", _Image.Type_Skin.Stage, "Child_Fields", frames);
         _Timer last = Timer("Timer_Last", panel, 0, 450, true), high = Timer("Timer_High", panel, 0, 300, true);
         _Value got = Value("Value_GetStar", panel, -150, 150, 300, 60), bonus = Value("Value_BonusStar", panel, -150, 50, 300, 60);
         Add<_Game_Menu_GameOver_1_Button>(UBtn("Button_Restart", panel, -220, -150, 300, 150, menu.Button_Restart).gameObject,

@@ -67,6 +67,7 @@ public static class _Scene_2_Main_Menu
     {
         GameObject menu = Menu("Menu_Option", main, out Transform b);
         Img("Panel", b, 0, 0, 1000, 1400);
+        Tint(Img("TitleBar", b, 0, 600, 1000, 160), _Image_Canvas.Type_Color._2_Heavy);
         _Button tip = Btn<_Button_CirCle>("Button_Tip", b, -400, 600, 110);
         _Button back = Btn<_Button_CirCle>("Button_GoBack", b, 400, 600, 110);
         _Button effect = Btn<_Button_Rect>("Button_Effect", b, -220, 400, 340, 160);
@@ -87,6 +88,7 @@ public static class _Scene_2_Main_Menu
         r.Button_Sensitivity_Plus = UBtn("Button_Plus", b, 380, -40, 120, 120);
         _Button review = Btn<_Button_Rect>("Button_Review", b, -220, -280, 340, 140);
         _Button restore = Btn<_Button_Rect>("Button_Restore", b, 220, -280, 340, 140);
+        foreach (_Button stage in new[] { effect, bgm, review, restore }) Tint(stage, _Image_Canvas.Type_Color._1_Normal);
 
         Transform t = UI("Tip", b, 0, 0, 1200, 2134);
         _Button tipBack = Btn<_Button_Rect>("Tip_Background", t, 0, 0, 1200, 2134);
@@ -108,6 +110,7 @@ public static class _Scene_2_Main_Menu
         _MainScene_Skin_0 s = SkinMenu = menu.AddComponent<_MainScene_Skin_0>();
         r.Menu_Skin = menu;
         Img("Panel", b, 0, 0, 1000, 1800);
+        Tint(Img("TitleBar", b, 0, 780, 1000, 160), _Image_Canvas.Type_Color._2_Heavy);
         Transform hold = UI("StarHold", b, -330, 780, 300, 70);
         Img("StarIcon", hold, -110, 0, 60, 60);
         s.Star_Hold = Val("Value", hold, 40, 0, 240, 60);
@@ -284,6 +287,10 @@ public static class _Scene_2_Main_Menu
         dim.gameObject.SetActive(false);
         return Img(name, dim.transform, 0, 0, w, h, true).transform;
     }
+
+    // A colour-only stage image: it takes the stage's colour, normal or heavy.
+    static void Tint(Component c, _Image_Canvas.Type_Color colour) =>
+        Add<_Image_Canvas>(c.gameObject, "Type", _Image.Type_Skin.Stage, "Prefabs_Sprite", new Sprite[0], "type_Color", colour);
 
     static T Icon<T>(T b) where T : _Button
     {

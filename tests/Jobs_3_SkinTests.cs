@@ -80,7 +80,10 @@ public class Jobs_3_SkinTests
         Env.Fresh();
         PlayerPrefs.SetInt("Number_Star", 90);
         Env.Start();
-        Env.Do("tap Button_Skin", "wait 1", "tap StageCard_3", "wait 1");
+        Env.Do("tap Button_Option", "wait 1");
+        Image effect = Env.Get<Image>("Button_Effect");
+        Assert.Equal(new Color(103f / 255f, 203f / 255f, 204f / 255f), effect.color);
+        Env.Do("tap Button_GoBack", "wait 1", "tap Button_Skin", "wait 1", "tap StageCard_3", "wait 1");
         var menu = Env.Get<_MainScene_Skin_0>("Menu_Skin");
         Assert.Equal("Stage_sea", Env.Get<Image>("Image_StageSkin").sprite.name);
 
@@ -111,6 +114,10 @@ public class Jobs_3_SkinTests
         Assert.Equal(new[] { false, true, false, false, false, false }, shapes.Select(s => s.activeSelf));
         Assert.Equal("BGM_sea", _Singleton<_Manager_2_Sound>._Instance.Child_BGM.clip.name);
         Assert.Equal("Title_Stage_1", Env.Get<Image>("Title_Stage").sprite.name);
+        // the UI's stage colours (an option button) and a stage frame (on the game-over menu) switch too
+        Assert.Equal(new Color(77f / 255f, 167f / 255f, 234f / 255f), effect.color);
+        Transform frame = ((_Image_Field)Resources.FindObjectsOfTypeAll(typeof(_Image_Field)).Single()).transform;
+        Assert.Equal(new[] { false, true, false, false, false, false }, Enumerable.Range(0, 6).Select(i => frame.GetChild(i).gameObject.activeSelf));
         Assert.True(Env.Active("P_Fish_0(Clone)"));
         Assert.False(Env.Active("P_Dock(Clone)"));
 

@@ -159,13 +159,21 @@ namespace UnityEngine
             if (r != null && r.gameObject != to.gameObject && to) Engine.Send(r.gameObject, message, other);
         }
 
+        // A shape with no area (such as one scaled to zero along an axis) touches nothing.
         internal static bool Overlap(Vector2[] a, Vector2[] b)
         {
-            if (a.Length == 0 || b.Length == 0) return false;
+            if (Area(a) < 1e-6f || Area(b) < 1e-6f) return false;
             for (int i = 0; i < a.Length; i++)
                 for (int j = 0; j < b.Length; j++)
                     if (Cross(a[i], a[(i + 1) % a.Length], b[j], b[(j + 1) % b.Length])) return true;
             return Inside(a[0], b) || Inside(b[0], a);
+        }
+
+        static float Area(Vector2[] p)
+        {
+            float twice = 0f;
+            for (int i = 0; i < p.Length; i++) twice += p[i].x * p[(i + 1) % p.Length].y - p[(i + 1) % p.Length].x * p[i].y;
+            return Mathf.Abs(twice) / 2f;
         }
 
         static bool Cross(Vector2 p1, Vector2 p2, Vector2 q1, Vector2 q2)
