@@ -11,7 +11,7 @@ public partial class _Main_Refs
     public Image BlockScreen, BlockTouch;
 
     // The menus (_Scene_2_Main_Menu)
-    public GameObject MainScene, Menu_Option, Menu_Skin, Menu_Custom;
+    public GameObject Menu_Option, Menu_Skin, Menu_Custom;
     public Slider Slider_Sensitivity;
     public Button Button_Sensitivity_Minus, Button_Sensitivity_Plus;
     public Image Title_Main, Title_Sub_Stage, Title_Sub_Language;

@@ -14,7 +14,6 @@ public static class _Scene_2_Main_Menu
     public static void Build(_Main_Refs r, Transform canvas)
     {
         Transform main = UI("MainScene", canvas, 0, 0, 1080, 1920);
-        r.MainScene = main.gameObject;
 
         // Title: swings, and shifts left with the subtitle shown for languages other than English
         Transform anchor = UI("TitleAnchor", main, 0, 700, 10, 10);

@@ -309,12 +309,14 @@ public class Jobs_2_PlayTests
         // A pause pauses every sound; the end of the count resumes them.
         Env.Do("tap Button_GoBack", "wait 1");
         Play();
-        Env.Do("wait 0.3", "tap Button_Pause");
-        AudioSource[] sounds = { bgm, Flying[0].GetComponent<AudioSource>() };
-        Assert.All(sounds, s => Assert.True((bool)_Build.Get(s, "paused")));
+        Env.Do("wait 0.3");
+        AudioSource[] sounds = Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying).ToArray();
+        Assert.True(sounds.Length > 1 && sounds.Contains(bgm));
+        Env.Do("tap Button_Pause");
+        Assert.DoesNotContain(sounds, s => s.isPlaying);
         Env.Do("tap Button_Continue", "wait 3.1");
-        Assert.All(sounds, s => Assert.False((bool)_Build.Get(s, "paused")));
-        Assert.True(bgm.isPlaying);
+        Assert.All(sounds, s => Assert.True(s.isPlaying));
+        Assert.Equal(("BGM_castle", 1f), (bgm.clip.name, bgm.volume));
 
         // The game-over sounds play once, while the rest is paused.
         Assert.True(Over());

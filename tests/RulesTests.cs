@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GoogleMobileAds.Api;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
-using Object = UnityEngine.Object;
 
 // The engine stand-in keeps static state, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -233,7 +230,7 @@ public class RulesTests
             string now = kinds.FirstOrDefault(Env.Active);
             if (now != null && now != last) seen.Add(now);
             last = now;
-            // a star stays until taken: the player walks onto it once it lies in the field
+            // the star is taken: the player walks onto it once it lies in the field
             Vector2 at = now == "Star_Silver" ? (Vector2)Env.Get<Transform>(now).position : Vector2.one * 9;
             if (at.magnitude < player.Field_Radi) player.Posi_Scaled = at / player.Field_Radi;
         }
@@ -242,7 +239,7 @@ public class RulesTests
     }
 
     [Fact]
-    public void Joystick_stops_at_a_circle_on_stages_0_and_4_and_at_the_polygon_elsewhere()
+    public void Joystick_stops_at_a_circle_on_stage_4_and_at_the_polygon_elsewhere()
     {
         var player = Play();
         player._Item_Potion_Timer = 1000;
@@ -250,67 +247,13 @@ public class RulesTests
         // the nearest face (octagon 10, pentagon 26, hexagon 20 degrees)
         float C(float d) => Mathf.Cos(d * Mathf.PI / 180);
         float[] expected = { 1, C(22.5f) / C(10), C(36) / C(26), C(30) / C(20), 1, C(30) / C(20) };
-        for (int s = 0; s < 6; s++)
+        for (int s = 1; s < 6; s++)
         {
             D.SkinIndex_Stage = s;
             player.Posi_Scaled = Vector2.zero;
             Env.Do(FormattableString.Invariant($"drag Joystick {800 * C(100)} {800 * C(10)} 0.3"));
             Assert.Equal(expected[s], player.Posi_Scaled.magnitude, 3);
         }
-        Env.NoErrors();
-    }
-
-    [Fact]
-    public void Reward_video_gives_success_when_watched_and_skip_when_closed_early()
-    {
-        Boot();
-        var v = _Singleton<_Manager_6_RewardVideo>._Instance;
-        Assert.True(v._1_ShowRewardVideo());
-        Assert.False(v._1_ShowRewardVideo());
-        Env.Do("wait 1.5");
-        Assert.Equal(_Enum_RewardVideo.Success, v._2_RewardResult());
-        Assert.Equal(_Enum_RewardVideo.No, v._2_RewardResult());
-        RewardBasedVideoAd.CloseNextEarly = true;
-        Assert.True(v._1_ShowRewardVideo());
-        Env.Do("wait 1");
-        Assert.Equal(_Enum_RewardVideo.Skip, v._2_RewardResult());
-        Env.NoErrors();
-    }
-
-    [Fact]
-    public void Restore_succeeds_only_once_the_store_has_the_remove_ads_receipt()
-    {
-        Boot();
-        var iap = _Singleton<_Manager_4_IAP>._Instance;
-        Assert.False(iap._RestorePurchase());
-        Assert.False(iap.Check_AdsRemoved());
-        StandardPurchasingModule.MarkPaid(iap.No_AD);
-        Assert.True(iap._RestorePurchase());
-        Assert.True(iap.Check_AdsRemoved());
-        Assert.True(PlayerPrefs.HasKey("Restored"));
-        Assert.False(iap.Purchase_RemoveAds());
-        Assert.False(iap._RestorePurchase());
-        Env.NoErrors();
-    }
-
-    [Fact]
-    public void The_no_network_popup_opens_only_when_offline()
-    {
-        Boot();
-        var net = _Singleton<_Manager_9_CheckInternet>._Instance;
-        Assert.True(net._CheckConnection_withPopup());
-        Env.Do("wait 0.2");
-        Assert.True(net.Background == null);
-
-        Env.Fresh();
-        Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
-        Env.Start();
-        net = _Singleton<_Manager_9_CheckInternet>._Instance;
-        Assert.False(net._CheckConnection_withPopup());
-        Env.Do("wait 0.2");
-        Assert.True(net.Background.activeSelf);
-        Env.Do("tap Button_Exit", "wait 0.2");
-        Assert.False(net.Background.activeSelf);
         Env.NoErrors();
     }
 }

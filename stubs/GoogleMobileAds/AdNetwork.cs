@@ -1,5 +1,5 @@
-// Stand-in for the Google Mobile Ads plug-in's common layer (GoogleMobileAds.Common): what its
-// ad types share here, the ad network's answer to a load and how long an ad stays on screen.
+// A helper the Google Mobile Ads stand-ins share (not a part of the plug-in; it sits in the
+// namespace GoogleMobileAds.Common that the game imports): the ad network's answer to a load.
 using System;
 using UnityEngine;
 using GoogleMobileAds.Api;

@@ -14,15 +14,13 @@ namespace UnityEngine
         const string ActivityClass = "com.unity3d.player.UnityPlayerActivity";
 
         const string ActionSend = "android.intent.action.SEND";
-        const string ActionChooser = "android.intent.action.CHOOSER";
         const string ExtraStream = "android.intent.extra.STREAM";
         const string ExtraIntent = "android.intent.extra.INTENT";
         const string ExtraTitle = "android.intent.extra.TITLE";
 
         readonly string className;
 
-        // An intent's action, type and extras (by key); a uri's text.
-        string action;
+        // An intent's type and extras (by key); a uri's text.
         string type;
         readonly Dictionary<string, object> extras = new Dictionary<string, object>();
         string text;
@@ -48,7 +46,6 @@ namespace UnityEngine
             {
                 case IntentClass + ".createChooser":
                     AndroidJavaObject chooser = new AndroidJavaObject(IntentClass);
-                    chooser.action = ActionChooser;
                     chooser.extras[ExtraIntent] = args[0];
                     chooser.extras[ExtraTitle] = args[1];
                     return (T)(object)chooser;
@@ -79,7 +76,6 @@ namespace UnityEngine
             switch (className + "." + methodName)
             {
                 case IntentClass + ".setAction":
-                    action = (string)args[0];
                     return this;
                 case IntentClass + ".putExtra":
                     extras[(string)args[0]] = args[1];
@@ -96,11 +92,6 @@ namespace UnityEngine
 
         static void StartActivity(AndroidJavaObject intent)
         {
-            if (intent.action != ActionChooser)
-            {
-                StandIn.Report("[Android] activity started: " + intent.action);
-                return;
-            }
             AndroidJavaObject target = (AndroidJavaObject)intent.extras[ExtraIntent];
             string file = string.Empty;
             object stream;

@@ -18,8 +18,6 @@ namespace UnityEngine
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         internal static readonly HashSet<Behaviour> Awoken = new HashSet<Behaviour>(), Enabled = new HashSet<Behaviour>(), Started = new HashSet<Behaviour>();
         internal static bool Building;
-        static int order;
-        internal static int NextOrder() => ++order;
 
         // ---- callbacks ----
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -208,7 +206,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += dt;
             Time.realtimeSinceStartup += dt;
             Input.BeginFrame();
             Canvas.PlaceAll();
@@ -225,7 +222,6 @@ namespace UnityEngine
             SceneManagement.SceneManager.Progress();
             ResumeCoroutines(true);
             DestroyPending();
-            Input.EndFrame();
         }
 
         internal static void SendAll(string name, object arg)
@@ -304,7 +300,7 @@ namespace UnityEngine
             List<(Component, Component)> pairs = new List<(Component, Component)>();
             GameObject Copy(GameObject src, Transform under)
             {
-                GameObject dst = new GameObject(src.name, src.transform is RectTransform) { tag = src.tag, layer = src.layer, activeSelfFlag = src.activeSelfFlag };
+                GameObject dst = new GameObject(src.name, src.transform is RectTransform) { tag = src.tag, activeSelfFlag = src.activeSelfFlag };
                 map[src] = dst; map[src.transform] = dst.transform;
                 dst.transform.CopyFrom(src.transform);
                 if (under != null) { dst.transform.parentRef = under; under.children.Add(dst.transform); }

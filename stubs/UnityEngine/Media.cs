@@ -65,24 +65,19 @@ namespace UnityEngine
     {
         public Texture2D texture;
         public Rect rect;
-        public Vector2 pivot;
         public float pixelsPerUnit = 100f;
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture?.name ?? "" };
+            new Sprite { texture = texture, rect = rect, pixelsPerUnit = pixelsPerUnit, name = texture?.name ?? "" };
     }
 
-    public class Material : Object { }
-    public class Font : Object { }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, MiddleCenter }
     public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public int sortingOrder;
-        public Material material;
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
 
@@ -173,16 +168,14 @@ namespace UnityEngine
         }
     }
 
-    // Reads a local file (file:// addresses) into bytes and a texture, done on a coming frame.
+    // Reads a local file (file:// addresses) into a texture, done on a coming frame.
     public class WWW : CustomYieldInstruction
     {
-        public readonly string url;
         public string error;
         byte[] data;
         bool done;
         public WWW(string url)
         {
-            this.url = url;
             StandIn.Later(0f, () =>
             {
                 string path = url.StartsWith("file://") ? url.Substring(7) : url;
@@ -191,8 +184,6 @@ namespace UnityEngine
             });
         }
         public override bool keepWaiting => !done;
-        public bool isDone => done;
-        public byte[] bytes => data;
         public Texture2D texture
         {
             get

@@ -13,10 +13,9 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point, normal;
+        public Vector2 point;
         public float distance;
         public Transform transform => collider == null ? null : collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform;
-        public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
 
     public abstract class Collider2D : Behaviour
@@ -57,7 +56,7 @@ namespace UnityEngine
                     Vector2[] mine = Outline(direction * d);
                     if (!Physics2D.Overlap(mine, theirs)) continue;
                     Vector2 centre = World(Vector2.zero, direction * d), point = Physics2D.Nearest(theirs, centre);
-                    hits.Add(new RaycastHit2D { collider = other, distance = d, point = point, normal = (centre - point).normalized });
+                    hits.Add(new RaycastHit2D { collider = other, distance = d, point = point });
                     break;
                 }
             }

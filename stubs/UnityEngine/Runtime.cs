@@ -10,13 +10,13 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time, deltaTime, unscaledTime, unscaledDeltaTime, realtimeSinceStartup;
+        public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup;
         public static float timeScale = 1f;
         public static int frameCount;
     }
 
-    public enum SystemLanguage { English, Korean, Japanese, ChineseSimplified, ChineseTraditional, Chinese, Unknown }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum SystemLanguage { English, Korean, Japanese, ChineseSimplified, ChineseTraditional, Unknown }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -73,15 +73,14 @@ namespace UnityEngine
         public static int width = 1080, height = 1920;
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { Escape }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
         public int fingerId;
-        public Vector2 position, deltaPosition;
+        public Vector2 position;
         public TouchPhase phase;
-        public int tapCount;
     }
 
     public static class Input
@@ -99,15 +98,15 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             current.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
-            for (int i = 0; i < current.Count; i++) { Touch t = current[i]; t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; current[i] = t; }
+            for (int i = 0; i < current.Count; i++) { Touch t = current[i]; t.phase = TouchPhase.Stationary; current[i] = t; }
             foreach (var q in queuedTouches)
             {
                 int i = current.FindIndex(t => t.fingerId == q.Key);
-                if (i < 0 && q.Value.HasValue) current.Add(new Touch { fingerId = q.Key, position = q.Value.Value, phase = TouchPhase.Began, tapCount = 1 });
+                if (i < 0 && q.Value.HasValue) current.Add(new Touch { fingerId = q.Key, position = q.Value.Value, phase = TouchPhase.Began });
                 else if (i >= 0)
                 {
                     Touch t = current[i];
-                    if (q.Value.HasValue) { t.deltaPosition = q.Value.Value - t.position; t.position = q.Value.Value; t.phase = TouchPhase.Moved; }
+                    if (q.Value.HasValue) { t.position = q.Value.Value; t.phase = TouchPhase.Moved; }
                     else t.phase = TouchPhase.Ended;
                     current[i] = t;
                 }
@@ -117,7 +116,6 @@ namespace UnityEngine
             foreach (KeyCode k in queuedKeys) down.Add(k);
             queuedKeys.Clear();
         }
-        internal static void EndFrame() { }
     }
 
     // Saved preferences, kept in a file under persistentDataPath as on a phone.
@@ -152,8 +150,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static string GetString(string key) => GetString(key, "");
-        public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
@@ -177,7 +173,6 @@ namespace UnityEngine
     public static class Resources
     {
         public static Object[] FindObjectsOfTypeAll(Type type) => Engine.Find(type, false);
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object => (T[])Engine.Find(typeof(T), false);
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { progressValue = 1f, doneFlag = true };
     }
 }

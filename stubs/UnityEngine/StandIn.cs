@@ -2,7 +2,6 @@
 // Report prints what a device or service would have shown; Later runs an answer on a coming frame.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -20,7 +19,7 @@ namespace UnityEngine
             Engine.Reset();
             PlayerPrefs.Forget();
             Reports.Clear(); Errors.Clear();
-            Time.time = Time.unscaledTime = Time.realtimeSinceStartup = 0f;
+            Time.time = Time.realtimeSinceStartup = 0f;
             Time.timeScale = 1f; Time.frameCount = 0;
             Application.quitRequested = false;
             Input.current.Clear(); Input.queuedTouches.Clear(); Input.queuedKeys.Clear();
@@ -56,8 +55,6 @@ namespace UnityEngine
 
         // Art and sounds that live outside the scene, for Resources.FindObjectsOfTypeAll.
         public static T Asset<T>(T o) where T : Object { Engine.Assets.Add(o); return o; }
-
-        public static GameObject[] Roots => Engine.Objects.Where(g => !g.destroyed && g.transform.parent == null).ToArray();
 
         public static void Report(string line)
         {

@@ -1,23 +1,20 @@
 // Stand-in for the Unity engine: the transform hierarchy, with positions, rotations and scales
 // kept consistent through parents, and the UI's rect transform.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentRef;
         internal readonly List<Transform> children = new List<Transform>();
         Vector3 localPos = Vector3.zero, localScl = Vector3.one;
         Quaternion localRot = Quaternion.identity;
 
-        public Transform parent { get => parentRef; set => SetParent(value, true); }
-        public Transform root => parentRef == null ? this : parentRef.root;
+        public Transform parent => parentRef;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -77,18 +74,9 @@ namespace UnityEngine
             get => parentRef == null ? localRot : parentRef.rotation * localRot;
             set => localRot = parentRef == null ? value : Quaternion.Inverse(parentRef.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentRef == null ? localScl : Vector3.Scale(parentRef.lossyScale, localScl);
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = FromTo(Vector3.up, value); }
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = FromTo(Vector3.right, value); }
+        public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
-
-        // A turn about z that takes one direction to another (the game turns only in the plane).
-        static Quaternion FromTo(Vector3 from, Vector3 to)
-        {
-            float a = Mathf.Atan2(to.y, to.x) - Mathf.Atan2(from.y, from.x);
-            return Quaternion.Euler(0f, 0f, a * Mathf.Rad2Deg);
-        }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -115,7 +103,6 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta = new Vector2(100f, 100f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
 
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 
@@ -132,7 +119,7 @@ namespace UnityEngine
         internal override void CopyFrom(Component original)
         {
             base.CopyFrom(original);
-            if (original is RectTransform r) { sizeDelta = r.sizeDelta; pivot = r.pivot; anchorMin = r.anchorMin; anchorMax = r.anchorMax; }
+            if (original is RectTransform r) { sizeDelta = r.sizeDelta; pivot = r.pivot; }
         }
     }
 }

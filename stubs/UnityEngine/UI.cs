@@ -12,14 +12,13 @@ namespace UnityEngine
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     // A root canvas covers the screen: in overlay mode its world units are screen pixels; in
-    // camera mode it stands in front of its camera, scaled to fill the camera's view.
+    // camera mode it stands 100 units (Unity's default plane distance) in front of its camera,
+    // scaled to fill the camera's view.
     public class Canvas : Behaviour
     {
         RenderMode mode = RenderMode.ScreenSpaceOverlay;
         public RenderMode renderMode { get => mode; set { mode = value; Place(); } }
         public Camera worldCamera;
-        public float planeDistance = 100f;
-        public int sortingOrder;
 
         public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
 
@@ -35,7 +34,7 @@ namespace UnityEngine
             Camera cam = worldCamera != null ? worldCamera : Camera.main;
             if (renderMode == RenderMode.ScreenSpaceCamera && cam != null)
             {
-                transform.position = cam.transform.position + cam.transform.forward * planeDistance;
+                transform.position = cam.transform.position + cam.transform.forward * 100f;
                 transform.rotation = cam.transform.rotation;
                 transform.localScale = Vector3.one * (2f * cam.orthographicSize / Screen.height);
             }
@@ -64,10 +63,7 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public bool raycastTarget = true;
-        public Material material;
         public RectTransform rectTransform => transform as RectTransform;
-        public Canvas canvas => GetComponentInParent<Canvas>();
-        public virtual void SetNativeSize() { }
     }
 
     public abstract class MaskableGraphic : Graphic
@@ -76,10 +72,8 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
-        public Type type;
-        public override void SetNativeSize()
+        public void SetNativeSize()
         {
             if (sprite != null && rectTransform != null) rectTransform.sizeDelta = sprite.rect.size;
         }
@@ -123,11 +117,9 @@ namespace UnityEngine.UI
     public class Slider : Selectable, IDragHandler
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
         public SliderEvent onValueChanged = new SliderEvent();
         public float minValue, maxValue = 1f;
         public bool wholeNumbers;
-        public Direction direction;
         [SerializeField] float m_Value;
         public float value
         {
@@ -168,8 +160,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction a) { listeners.Remove(a); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
         internal override UnityEventBase CloneWith(Dictionary<Object, Object> map)
         {
@@ -184,8 +174,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T>> listeners = new List<UnityAction<T>>();
         public void AddListener(UnityAction<T> a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction<T> a) { listeners.Remove(a); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke(T v) { foreach (UnityAction<T> a in listeners.ToArray()) a(v); }
         internal override UnityEventBase CloneWith(Dictionary<Object, Object> map)
         {
@@ -207,23 +195,19 @@ namespace UnityEngine.EventSystems
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
 
     public class BaseEventData { }
 
     public class PointerEventData : BaseEventData
     {
-        public int pointerId;
-        public Vector2 position, delta, pressPosition;
+        public Vector2 position;
         public GameObject pointerPress, pointerDrag, pointerEnter;
-        public bool dragging;
     }
 
     // Sends each finger's touches to the topmost raycast-target graphic under it, and from there
     // to the nearest enabled handler up its parents, as Unity's touch input module does.
     public class EventSystem : Behaviour
     {
-        public static EventSystem current;
         static readonly Dictionary<int, PointerEventData> pointers = new Dictionary<int, PointerEventData>();
 
         internal static void Process()
@@ -233,15 +217,12 @@ namespace UnityEngine.EventSystems
                 if (!pointers.TryGetValue(t.fingerId, out PointerEventData e))
                 {
                     if (t.phase != TouchPhase.Began) continue;
-                    pointers[t.fingerId] = e = new PointerEventData { pointerId = t.fingerId };
+                    pointers[t.fingerId] = e = new PointerEventData();
                 }
-                e.delta = t.position - e.position;
                 e.position = t.position;
                 GameObject over = Raycast(t.position);
                 if (t.phase == TouchPhase.Began)
                 {
-                    e.pressPosition = t.position;
-                    e.delta = Vector2.zero;
                     Hover(e, over);
                     e.pointerPress = Execute<IPointerDownHandler>(over, h => h.OnPointerDown(e)) ?? Handler<IPointerClickHandler>(over);
                     e.pointerDrag = Handler<IDragHandler>(over);
@@ -249,7 +230,7 @@ namespace UnityEngine.EventSystems
                 else if (t.phase == TouchPhase.Moved)
                 {
                     Hover(e, over);
-                    if (e.pointerDrag != null) { e.dragging = true; Execute<IDragHandler>(e.pointerDrag, h => h.OnDrag(e), false); }
+                    if (e.pointerDrag != null) Execute<IDragHandler>(e.pointerDrag, h => h.OnDrag(e), false);
                 }
                 else if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
                 {
@@ -296,12 +277,11 @@ namespace UnityEngine.EventSystems
         }
 
         // The topmost active, enabled raycast-target graphic holding the point: later siblings and
-        // canvases of higher sorting order are on top.
+        // later canvases are on top.
         public static GameObject Raycast(Vector2 screen)
         {
             GameObject top = null;
-            int topSort = int.MinValue;
-            foreach (Canvas canvas in Engine.Behaviours.OfType<Canvas>().Where(c => c.isActiveAndEnabled && c.isRootCanvas).OrderBy(c => c.sortingOrder).ToArray())
+            foreach (Canvas canvas in Engine.Behaviours.OfType<Canvas>().Where(c => c.isActiveAndEnabled && c.isRootCanvas).ToArray())
             {
                 GameObject hit = null;
                 void Walk(Transform t)
@@ -314,7 +294,7 @@ namespace UnityEngine.EventSystems
                     foreach (Transform c in t.children.ToArray()) Walk(c);
                 }
                 Walk(canvas.transform);
-                if (hit != null && canvas.sortingOrder >= topSort) { top = hit; topSort = canvas.sortingOrder; }
+                if (hit != null) top = hit;
             }
             return top;
         }
