@@ -150,7 +150,7 @@ public class _Button : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, ID
     /// <summary>
     /// Clears state so a press or click pending while disabled is not reported after re-enabling.
     /// </summary>
-    void OnDisable()
+    protected virtual void OnDisable()
     {
         isPress = false;
         isTouch = false;

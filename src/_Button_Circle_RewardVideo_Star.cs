@@ -262,8 +262,9 @@ public class _Button_Circle_RewardVideo_Star : _Button_CirCle
     /// Resets the star to grey and its base transform, so an animation cut off midway does not
     /// leave it scaled or rotated.
     /// </summary>
-    void OnDisable()
+    protected override void OnDisable()
     {
+        base.OnDisable();
         Image_Main_RewardButton_Star.color = new Color(45f / 255f, 57f / 255f, 57f / 255f, 1f);
 
         if (Coroutine != null)

@@ -32,10 +32,11 @@ public class _Debug_3_Log : MonoBehaviour
 
     private void Awake()
     {
-        // A second instance destroys its object, but _Instance is still replaced with it.
+        // A second instance destroys its object and leaves _Instance to the first.
         if(_Instance != null)
         {
             Destroy(gameObject);
+            return;
         }
         _Instance = this;
 

@@ -58,6 +58,8 @@ public class _Game_Player_3_JoystickPad : MonoBehaviour, IPointerDownHandler, IP
         // Places the pad so the touch lands at the current stick offset, so the player does not
         // jump.
         Rect.position = touch.position - jsRadi * data.Posi_Scaled;
+        imgBackG.enabled = true;
+        imgStick.enabled = true;
     }
 
     public void OnDrag(PointerEventData touch) {

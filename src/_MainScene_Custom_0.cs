@@ -374,10 +374,10 @@ public class _MainScene_Custom_0 : MonoBehaviour
 
         Vector2 Mask = Mask_Picture.lossyScale.x * Mask_Picture.rect.size;
 
-        float rota = Mathf.Abs(Image_Picture.transform.localEulerAngles.z);
+        float rota = Mathf.Abs(Mathf.Round(Image_Picture.transform.localEulerAngles.z));
         Vector2 rect = Image_Picture.transform.lossyScale.x * Image_Picture.rectTransform.rect.size;
-        // The exact compare matches the quarter turns that ImageRotate makes. At those angles
-        // width and height are swapped.
+        // The angle read back is rounded to whole degrees, so it matches the quarter turns that
+        // ImageRotate makes. At those angles width and height are swapped.
         if (rota == 90 || rota == 270)
         {
             rect = Image_Picture.transform.lossyScale.x *
@@ -411,7 +411,7 @@ public class _MainScene_Custom_0 : MonoBehaviour
         float maskHeigth = Mask_Picture.lossyScale.y * Mask_Picture.rect.height;
         float heightCheck = Image_Picture.transform.lossyScale.y * Image_Picture.rectTransform.rect.height;
 
-        float rota = Mathf.Abs(Image_Picture.transform.localEulerAngles.z);
+        float rota = Mathf.Abs(Mathf.Round(Image_Picture.transform.localEulerAngles.z));
         if (rota == 90 || rota == 270)
         {
             widthCheck = heightCheck;

@@ -114,15 +114,15 @@ public class _MainScene_Custom_1_PictureButton : MonoBehaviour, IPointerDownHand
             return;
         }
 
-        // One-finger drag moves the image; during a pinch the drag is ignored so the photo does
+        // One-finger drag moves the image by that finger's own movement, so a finger left from a
+        // pinch goes on from where it is; during a pinch the drag is ignored so the photo does
         // not slide while scaling.
         if (Input.touchCount < 2)
         {
-            transform.position += (Vector3)(touch.position - touchPrev);
+            transform.position += (Vector3)touch.delta;
         }
 
-        // touchPrev is updated even during a pinch so the next single-finger drag starts from the
-        // current position.
+        // touchPrev keeps where the last drag reached, also during a pinch.
         touchPrev = touch.position;
     }
 

@@ -811,8 +811,8 @@ public class _MainScene_Skin_0 : MonoBehaviour
 
             switch (Index_Popup_Stage)
             {
-                case 01: _Singleton<_Manager_8_GoogleAnalytics>._Instance._LogEvent("Background", "Theme video", "free theme temple play"); break;
-                case 02: _Singleton<_Manager_8_GoogleAnalytics>._Instance._LogEvent("Background", "Theme video", "free theme sea play"); break;
+                case 01: _Singleton<_Manager_8_GoogleAnalytics>._Instance._LogEvent("Background", "Theme video", "free theme sea play"); break;
+                case 02: _Singleton<_Manager_8_GoogleAnalytics>._Instance._LogEvent("Background", "Theme video", "free theme temple play"); break;
                 case 03: _Singleton<_Manager_8_GoogleAnalytics>._Instance._LogEvent("Background", "Theme video", "free theme polar play"); break;
                 case 04: _Singleton<_Manager_8_GoogleAnalytics>._Instance._LogEvent("Background", "Theme video", "free theme goldMt play"); break;
                 case 05: _Singleton<_Manager_8_GoogleAnalytics>._Instance._LogEvent("Background", "Theme video", "free theme space play"); break;

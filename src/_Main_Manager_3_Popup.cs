@@ -51,8 +51,9 @@ public class _Main_Manager_3_Popup : _Singleton<_Main_Manager_3_Popup>
         Popup.transform.localPosition = Vector3.zero;
         Popup.transform.localScale = Vector3.one * 0.1f;
         // Stopping by name first keeps a previous open animation from running against the new
-        // popup.
+        // popup; a close still running is stopped too, so it cannot shrink the new one.
         StopCoroutine("Coroutin_OpenPopup_Handler");
+        if (Coroutine != null) { StopCoroutine(Coroutine); Coroutine = null; }
         StartCoroutine("Coroutin_OpenPopup_Handler");
 	}
 

@@ -47,10 +47,10 @@ public class _Main_bgObj_1_Fish : _Main_BackgroundObject
 
         timer += Time.deltaTime;
 
-        if (timer <= Time_Display)
+        // At the end of Time_Display the index would reach the child count, one past the last
+        // child, so from there the hidden part of the cycle takes over.
+        if ((int)(timer / Time_Interval_Sprite) < Child_Object_Fish.Length)
         {
-            // When timer equals Time_Display exactly, the index equals the child count, one past
-            // the last child.
             if ((int)(timer / Time_Interval_Sprite) != Index_Sprite)
             {
                 Index_Sprite = (int)(timer / Time_Interval_Sprite);

@@ -98,6 +98,7 @@ public class _Manager_5_Ads : _Singleton<_Manager_5_Ads>
            Banner.OnAdLoaded        -= Success_Banner;
            Banner.OnAdFailedToLoad  -= ReLoad_Banner;
            Banner.Destroy();
+           Banner = null;
         }
 
         if (!_Singleton<_Manager_9_CheckInternet>._Instance._CheckConnection()) { return; }

@@ -51,6 +51,7 @@ public class _Manager_9_CheckInternet : _Singleton<_Manager_9_CheckInternet>
 
         // 네트워크 연결 확인
         bool isOpend = _CheckConnection();
+        if (isOpend && isGameOver) { isGameOver = false; canvas.renderMode = RenderMode.ScreenSpaceCamera; }   // connected: no popup, so the canvas mode goes back now
         if (!isOpend && Coroutine == null)
         {
             Coroutine = Coroutine_Popup();

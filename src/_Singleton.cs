@@ -14,9 +14,9 @@ public class _Singleton<T> : MonoBehaviour
     {
         if (_Instance != null)
         {
-            // The duplicate is destroyed, but _Instance is still set to it on the next line, so
-            // the newest Awake wins the static field.
+            // The duplicate is destroyed and the first instance stays in _Instance.
             Destroy(gameObject);
+            return;
         }
         _Instance = this as T;
 

@@ -70,9 +70,8 @@ public class _Timer : MonoBehaviour
         hour = newHour;
 
         int _tmp_hour_10 = hour / 10;
-        // Caps the tens digit so 100 hours or more still picks a sprite; exactly 100-109 hours
-        // give 10 and need an eleventh sprite.
-        if(_tmp_hour_10 > 10)
+        // Caps the tens digit at 9 so 100 hours or more still picks one of the ten sprites.
+        if(_tmp_hour_10 > 9)
         {
             _tmp_hour_10 = 9;
         }

@@ -245,6 +245,7 @@ public class Jobs_2_PlayTests
         Assert.True(Env.Reported("[GooglePlay] score " + (long)(t * 1000) + " reported"));
         Env.Do("tap Button_Ranking", "wait 0.1");
         Assert.True(Env.Reported("[GooglePlay] leaderboard YOUR_LEADERBOARD_ID shown"));
+        Assert.Equal(RenderMode.ScreenSpaceCamera, Env.Get<Canvas>("Canvas").renderMode);
 
         // A video closed early gives no continue.
         RewardBasedVideoAd.CloseNextEarly = true;

@@ -170,6 +170,15 @@ public class Jobs_3_SkinTests
         Env.Do("pinch Picture -180", "wait 0.2");
         Assert.Equal(1.4f, pic.localScale.x, 2);
 
+        // one finger of a pinch lifts and the other drags on: the picture follows it 20 px, no jump
+        Vector2 c = _Host.Centre("MaskedPicture");
+        float x = pic.position.x;
+        StandIn.Touch(0, c); StandIn.Touch(1, c + new Vector2(100, 0)); StandIn.Frame();
+        StandIn.Touch(1, null); StandIn.Frame();
+        StandIn.Touch(0, c - new Vector2(20, 0)); StandIn.Frame();
+        StandIn.Touch(0, null); StandIn.Frame();
+        Assert.Equal(x - 20, pic.position.x, 1);
+
         // turn 90 degrees clockwise
         Env.Do("tap Button_Rotate_CW", "wait 0.2");
         Assert.Equal(270f, pic.localEulerAngles.z, 1);

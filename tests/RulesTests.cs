@@ -148,7 +148,33 @@ public class RulesTests
         Assert.True(p.Popup == null);
         Assert.Equal(_Enum_Popup_Result._1_Exit, p._2_GetResult_YesNo());
         Assert.Equal(_Enum_Popup_Result._0, p._2_GetResult_YesNo());
+
+        // a popup opened while the last one still shrinks stays open, and touch stays blocked
+        p._OpenPopup_5_Agree_1_OpenStage();
+        Env.Do("wait 0.5");
+        p._3_ClosePopup();
+        Env.Do("wait 0.1");
+        p._OpenPopup_9_ExitGame();
+        Env.Do("wait 1");
+        Assert.True(p.Popup != null);
+        Assert.Equal(1f, p.Popup.transform.localScale.x);
+        Assert.True(_Main_Manager_1_Event._Instance.BlockTouch.enabled);
         Env.NoErrors();
+    }
+
+    [Fact]
+    public void A_second_singleton_is_destroyed_and_the_first_stays()
+    {
+        Boot();
+        var sound = _Singleton<_Manager_2_Sound>._Instance;
+        var log = _Debug_3_Log._Instance;
+        UnityEngine.Object.Instantiate(sound.gameObject);
+        UnityEngine.Object.Instantiate(log.gameObject);
+        Env.Do("wait 0.1");
+        Assert.Same(sound, _Singleton<_Manager_2_Sound>._Instance);
+        Assert.Same(log, _Debug_3_Log._Instance);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<_Manager_2_Sound>());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<_Debug_3_Log>());
     }
 
     [Fact]

@@ -200,7 +200,7 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position;
+        public Vector2 position, delta;
         public GameObject pointerPress, pointerDrag, pointerEnter;
     }
 
@@ -219,6 +219,7 @@ namespace UnityEngine.EventSystems
                     if (t.phase != TouchPhase.Began) continue;
                     pointers[t.fingerId] = e = new PointerEventData();
                 }
+                e.delta = t.position - e.position;
                 e.position = t.position;
                 GameObject over = Raycast(t.position);
                 if (t.phase == TouchPhase.Began)
