@@ -70,9 +70,9 @@ public class _MainScene_Skin_2_DragButton : MonoBehaviour, IPointerDownHandler, 
     }
     public void OnDrag(PointerEventData touch)
     {
-        // Only the x delta since the previous drag event is kept. A later event overwrites it
-        // rather than adding to it.
-        DragValue = (touch.position - touchPrev).x;
+        // Only the x delta of this finger since its previous drag event is kept. A later event
+        // overwrites it rather than adding to it.
+        DragValue = touch.delta.x;
 
         touchPrev = touch.position;
         isDrag = true;

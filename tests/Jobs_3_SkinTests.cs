@@ -38,6 +38,18 @@ public class Jobs_3_SkinTests
         Assert.Equal(0f, Env.Get<Transform>(Card(3)).localPosition.x);
         Assert.Equal(2, slot.Value_Display_Select.Value);
 
+        // two fingers swiping back together move it as one would: skin 2; then on to skin 3 again
+        Vector2 at = _Host.Centre(Card(3));
+        for (int i = 0; i <= 30; i++)
+        {
+            StandIn.Touch(0, at + new Vector2(-30 + 250f * i / 30, 0)); StandIn.Touch(1, at + new Vector2(30 + 250f * i / 30, 0)); StandIn.Frame();
+        }
+        StandIn.Touch(0, null); StandIn.Touch(1, null);
+        Env.Do("wait 1.5");
+        Assert.Equal(2, slot.index_Selected);
+        Env.Do("drag " + Card(2) + " -250 0", "wait 1.5");
+        Assert.Equal(3, slot.index_Selected);
+
         // skin 3 bought for 100; the next skin's price shows 200
         Env.Do("tap " + Card(3), "wait 1");
         Assert.Equal(100, Env.Get<_Value>("Value_Pay").Value);
