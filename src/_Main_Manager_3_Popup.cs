@@ -200,9 +200,9 @@ public class _Main_Manager_3_Popup : _Singleton<_Main_Manager_3_Popup>
     /// </summary>
     public _Enum_Popup_Result _2_GetResult_YesNo()
     {
-        _Enum_Popup_Result temp = Result;
+        _Enum_Popup_Result result = Result;
         Result = _Enum_Popup_Result._0;
-        return temp;
+        return result;
     }
 
     public void _3_ClosePopup()

@@ -15,8 +15,8 @@ public class _Main_Manager_5_Mobile_BackButton : MonoBehaviour
         // If DisableInternet
         {
             // The internet check screen takes priority; the key only sets its result to exit.
-            var Temp = _Singleton<_Manager_9_CheckInternet>._Instance.Background;
-            if (Temp != null && Temp.activeSelf)
+            var internetPopup = _Singleton<_Manager_9_CheckInternet>._Instance.Background;
+            if (internetPopup != null && internetPopup.activeSelf)
             {
                 _Singleton<_Manager_9_CheckInternet>._Instance.Result = _Enum_Popup_Result._1_Exit;
                 return;

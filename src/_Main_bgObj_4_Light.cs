@@ -10,7 +10,7 @@ public class _Main_bgObj_4_Light : _Main_BackgroundObject
     {
         this.trf = this.transform;
         // Starts invisible at zero scale.
-        this.trf.localScale = Vector3.one * 0f;
+        this.trf.localScale = Vector3.zero;
         this.StartCoroutine(this.Coroutine_Animation());
     }
     IEnumerator Coroutine_Animation()
@@ -36,7 +36,7 @@ public class _Main_bgObj_4_Light : _Main_BackgroundObject
                 yield return null;
                 this.trf.localScale -= Vector3.one * (Time.deltaTime / this.time_Blink);
             }
-            this.trf.localScale = Vector3.one * 0;
+            this.trf.localScale = Vector3.zero;
         }
     }
 }

@@ -62,21 +62,21 @@ public class _Manager_1_Skin : _Singleton<_Manager_1_Skin>
         {
             return 0;
         }
-        int i = 1;
+        int priceLevel = 1;
         int start = _Skin_StartIndex_Challenge;
         _Manager_1_Skin m = _Manager_1_Skin._Instance;
         // Starts at 3, so ownership of skins 1 and 2 never raises the price.
-        for (int _i = 3; _i < start; _i++)
+        for (int i = 3; i < start; i++)
         {
             // A skin counts as owned when a PlayerPrefs key with its name exists.
-            if (!PlayerPrefs.HasKey(m.Skin_Player[_i].Name))
+            if (!PlayerPrefs.HasKey(m.Skin_Player[i].Name))
                 continue;
-            i += 1;
+            priceLevel += 1;
         }
 
-        // With start = 11 at most eight skins are counted (i up to 9), so the default 0 makes the
-        // last purchase free.
-        switch (i)
+        // With start = 11 at most eight skins are counted (priceLevel up to 9), so the default 0
+        // makes the last purchase free.
+        switch (priceLevel)
         {
             default: return 0;
             case 1: return 100;
@@ -95,16 +95,16 @@ public class _Manager_1_Skin : _Singleton<_Manager_1_Skin>
     /// </summary>
     public int GetSkinValue_Stage()
     {
-        int i = 0;
+        int owned = 0;
         int Length = Skin_Stage.Length;
-        for (int _i = 0; _i < Length; _i++)
+        for (int i = 0; i < Length; i++)
         {
-            if (!_Data._Instance.HaveSkin_Stage[_i])
+            if (!_Data._Instance.HaveSkin_Stage[i])
                 continue;
-            i++;
+            owned++;
         }
 
-        switch(i)
+        switch(owned)
         {
             default: return 0;
             case 1: return 100;
@@ -133,12 +133,12 @@ public class _Manager_1_Skin : _Singleton<_Manager_1_Skin>
             return false;
         }
 
-        bool flag = false;
+        bool canOpen = false;
         if (index_touch < _Skin_StartIndex_Challenge && index_touch != 0)
         {
             if (GetSkinValue_Player(index_touch) <= _Data._Instance.Number_Star)
             {
-                flag = true;
+                canOpen = true;
             }
         }
         else
@@ -148,7 +148,7 @@ public class _Manager_1_Skin : _Singleton<_Manager_1_Skin>
             {
                 if (PlayerPrefs.GetInt("Number_PlayTime", 0) >= 10)
                 {
-                    flag = true;
+                    canOpen = true;
                 }
             }
             else
@@ -158,13 +158,13 @@ public class _Manager_1_Skin : _Singleton<_Manager_1_Skin>
                     case 0:
                         if (PlayerPrefs.GetInt("Number_SharingTime", 0) >= 1)
                         {
-                            flag = true;
+                            canOpen = true;
                         }
                         break;
                     case 1:
                         if (PlayerPrefs.GetInt("Number_PlayTime", 0) >= 50)
                         {
-                           flag = true;
+                           canOpen = true;
                         }
                         break;
                     case 2:
@@ -172,57 +172,57 @@ public class _Manager_1_Skin : _Singleton<_Manager_1_Skin>
                         // the popup bar fills at equality.
                         if (PlayerPrefs.GetFloat("Score_High",0) > 90)
                         {
-                            flag = true;
+                            canOpen = true;
                         }
                         break;
                     case 3:
                         if (PlayerPrefs.GetInt("Number_PlayTime", 0) >= 100)
                         {
-                            flag = true;
+                            canOpen = true;
                         }
                         break;
                     case 4:
                         if (PlayerPrefs.GetFloat("Score_High", 0) > 120)
                         {
-                            flag = true;
+                            canOpen = true;
                         }
                         break;
                     case 5:
                         if (PlayerPrefs.GetInt("Number_PlayTime", 0) >= 300)
                         {
-                            flag = true;
+                            canOpen = true;
                         }
                         break;
                     case 6:
                         if (PlayerPrefs.GetInt("Number_Star_Total", 0) >= 5000)
                         {
-                            flag = true;
+                            canOpen = true;
                         }
                         break;
                     case 7:
                         if (PlayerPrefs.GetFloat("Score_High", 0) > 180)
                         {
-                            flag = true;
+                            canOpen = true;
                         }
                         break;
                     case 8:
                         if (PlayerPrefs.GetInt("Number_Star_Total", 0) >= 7500)
                         {
-                            flag = true;
+                            canOpen = true;
                         }
                         break;
                     case 9:
                         // Same 4264-second goal as the popup's last progress bar.
                         if (_Data._Instance._GetTotalTime_inSec() >= (71*60+4))
                         {
-                            flag = true;
+                            canOpen = true;
                         }
                         break;
                 }
             }
         }
         
-        return flag;
+        return canOpen;
     }
 
     /// <summary>
@@ -232,9 +232,9 @@ public class _Manager_1_Skin : _Singleton<_Manager_1_Skin>
     {
         bool is_nonOpenStage = false;
         int Length = Skin_Stage.Length;
-        for (int _i = 0; _i < Length; _i++)
+        for (int i = 0; i < Length; i++)
         {
-            if (!_Data._Instance.HaveSkin_Stage[_i])
+            if (!_Data._Instance.HaveSkin_Stage[i])
             {
                 is_nonOpenStage = true;
                 break;

@@ -66,7 +66,7 @@ public class _Manager_2_Sound : _Singleton<_Manager_2_Sound>
     public void _GetSoundObject(PrefabSound sTag)
     {
         AudioSource current = Instantiate(Prefab_Sound_Item,
-            new Vector2(0,0),
+            Vector2.zero,
             Quaternion.identity).GetComponent<AudioSource>();
 
         switch (sTag)
@@ -90,7 +90,7 @@ public class _Manager_2_Sound : _Singleton<_Manager_2_Sound>
                 // This case fills a second instance and leaves the first without a clip, so the
                 // check below removes the first.
                 AudioSource current_2 = Instantiate(Prefab_Sound_Item,
-                                new Vector2(0, 0),
+                                Vector2.zero,
                                 Quaternion.identity).GetComponent<AudioSource>();
                 current_2.clip = Sound_GameOver_2_HighScoreSuccess;
                 current_2.gameObject.GetComponent<_Sound>()._Enable_Pause = false;

@@ -50,14 +50,14 @@ public class _Manager_9_CheckInternet : _Singleton<_Manager_9_CheckInternet>
         if (canvas.renderMode == RenderMode.ScreenSpaceCamera) { isGameOver = true; canvas.renderMode = RenderMode.ScreenSpaceOverlay; }        // 캔버스 모드 변경
 
         // 네트워크 연결 확인
-        bool isOpend = _CheckConnection();
-        if (isOpend && isGameOver) { isGameOver = false; canvas.renderMode = RenderMode.ScreenSpaceCamera; }   // connected: no popup, so the canvas mode goes back now
-        if (!isOpend && Coroutine == null)
+        bool connected = _CheckConnection();
+        if (connected && isGameOver) { isGameOver = false; canvas.renderMode = RenderMode.ScreenSpaceCamera; }   // connected: no popup, so the canvas mode goes back now
+        if (!connected && Coroutine == null)
         {
             Coroutine = Coroutine_Popup();
             StartCoroutine(Coroutine);          // 연결 안되어있으면 팝업
         }
-        return isOpend;
+        return connected;
     }
 
     private IEnumerator Coroutine_Popup()

@@ -17,8 +17,7 @@ public class _Popup_1_Agree_1_RewardVideo_1_Time : _Popup_1_Agree_1_RewardVideo
         }
 
         // Uses the stage reward-video cooldown, not the general one.
-        float CoolDown = _2_mEvent.timer_Open_RewradVideo_Stage;
-        _2_CheckCoolDown(CoolDown);
+        _2_CheckCoolDown(_2_mEvent.timer_Open_RewradVideo_Stage);
     }
 
     /// <summary>

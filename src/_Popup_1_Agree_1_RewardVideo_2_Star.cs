@@ -20,8 +20,7 @@ public class _Popup_1_Agree_1_RewardVideo_2_Star : _Popup_1_Agree_1_RewardVideo
 
         // Uses the general reward-video cooldown, the same timer that decides the star button's
         // tint.
-        float CoolDown = _2_mEvent.timer_Open_RewardVideo;
-        _2_CheckCoolDown(CoolDown);
+        _2_CheckCoolDown(_2_mEvent.timer_Open_RewardVideo);
     }
 
     public void _3_SetNumber_BonusStar(int Number)

@@ -5,7 +5,7 @@ public class _Popup_Size_Control : MonoBehaviour
 {
     private float Time_Show = 0.2f;
     Vector3 Scale_0 = new Vector3(0.01f, 0.01f, 1);
-    Vector3 Scale_1 = Vector3.one * 1;
+    Vector3 Scale_1 = Vector3.one;
 
     /// <summary>
     /// Each time the popup opens it grows from 1% scale to full size over Time_Show seconds.

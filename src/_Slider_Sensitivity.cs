@@ -24,7 +24,7 @@ public class _Slider_Sensitivity : MonoBehaviour
     void OnEnable()
     {
         _Sensitivity_Step = PlayerPrefs.GetInt("_Sensitivity_Step", 6);
-        this.Slider_Sensitivity.value = (float)_Sensitivity_Step;
+        this.Slider_Sensitivity.value = _Sensitivity_Step;
         // Pad scale is 4 - 0.5*(step-8) and the stick is divided by it so its world size stays
         // 2.5; step 6 gives pad 5 and stick 0.5.
         this.Trf_Joystick_Pad.localScale = Vector3.one * (4f - 0.5f * (_Sensitivity_Step - 8));
@@ -36,7 +36,7 @@ public class _Slider_Sensitivity : MonoBehaviour
     {
         // Snaps the slider to whole steps.
         int curSlider = Mathf.RoundToInt(this.Slider_Sensitivity.value);
-        this.Slider_Sensitivity.value = (float)curSlider;
+        this.Slider_Sensitivity.value = curSlider;
 
         // Unchanged steps skip saving and rescaling, so OnEnable sets the scales itself first.
         if (curSlider == _Sensitivity_Step) return;
@@ -54,7 +54,7 @@ public class _Slider_Sensitivity : MonoBehaviour
         int count = List_Slider.Count;
         for (int i = 0; i < count; i++)
         {
-            List_Slider[i].Slider_Sensitivity.value = (float)_Sensitivity_Step;
+            List_Slider[i].Slider_Sensitivity.value = _Sensitivity_Step;
             List_Slider[i]._Set_Sensitivity();
         }
     }

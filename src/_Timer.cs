@@ -102,13 +102,13 @@ public class _Timer : MonoBehaviour
         Image_sec_1.sprite = Prefabs_Sprite_Number[sec % 10];
     }
 
-    void SetMSec(int newMSce)
+    void SetMSec(int newMSec)
     {
         if (Image_mSec_10.enabled == false)
         {
             return;
         }
-        mSec = newMSce;
+        mSec = newMSec;
         Image_mSec_10.sprite = Prefabs_Sprite_Number[mSec / 10];
         Image_mSec_1.sprite = Prefabs_Sprite_Number[mSec % 10];
     }

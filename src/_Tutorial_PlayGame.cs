@@ -24,8 +24,8 @@ public class _Tutorial_PlayGame : MonoBehaviour
     private void OnEnable()
     {
         // Counts tutorial views up to 2; at 2 the event manager stops opening the tutorial.
-        int i = PlayerPrefs.GetInt("Number_Tutorial", 0);
-        if (i < 2) PlayerPrefs.SetInt("Number_Tutorial", i + 1);
+        int tutorialCount = PlayerPrefs.GetInt("Number_Tutorial", 0);
+        if (tutorialCount < 2) PlayerPrefs.SetInt("Number_Tutorial", tutorialCount + 1);
         Tutorial_DragHand.SetActive(true);
         Tutorial_Tip.SetActive(false);
         // All tip variants are hidden, then the one matching the language is shown; other

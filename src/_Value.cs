@@ -67,15 +67,15 @@ public class _Value : MonoBehaviour
         int childCount = transform.childCount;
 
 
-        float yourBoardWidth = gameObject.GetComponent<RectTransform>().rect.width;
+        float boardWidth = gameObject.GetComponent<RectTransform>().rect.width;
         float Scale = 1;
         bool _isControlWidth = false;
 
         // When the digits do not fit the board, they are shrunk to fit and laid out from the left.
         // Four 50-wide digits (spacing 60) on a 120-wide board give a scale of 0.5.
-        if (yourBoardWidth < image_Width * childCount)
+        if (boardWidth < image_Width * childCount)
         {
-            Scale = yourBoardWidth / (image_Width * childCount);
+            Scale = boardWidth / (image_Width * childCount);
             image_Width = image_Width * Scale;
             _isControlWidth = true;
         }
@@ -94,7 +94,7 @@ public class _Value : MonoBehaviour
             {
                 // Right-aligned against the board width; _3_Center lays out the same way as right
                 // alignment.
-                current.transform.localPosition = Vector3.right * (yourBoardWidth - image_Width / 2) - i * image_Width * Vector3.right;
+                current.transform.localPosition = Vector3.right * (boardWidth - image_Width / 2) - i * image_Width * Vector3.right;
             }
 
             current.transform.localScale = current.transform.localScale * Scale;
