@@ -176,8 +176,6 @@ public class _MainScene_3_Option : MonoBehaviour
 
     void Language()
     {
-        _Data data = _Singleton<_Data>._Instance;
-
         // Prev and Next wrap around, e.g. with 5 images index 0 minus 1 gives 4.
         if (Language_Prev._CheckTouch())
         {

@@ -365,10 +365,10 @@ public class _MainScene_Custom_0 : MonoBehaviour
     /// </summary>
     void LateUpdate()
     {
-        Picture_SetPositon();
+        Picture_SetPosition();
         Picture_Resize();
     }
-    void Picture_SetPositon()
+    void Picture_SetPosition()
     {
         Vector2 Distance = Image_Picture.transform.position - Mask_Picture.position;
 
@@ -386,21 +386,21 @@ public class _MainScene_Custom_0 : MonoBehaviour
 
         // Half the overhang is how far the centre may stray. If the image is smaller than the mask
         // on an axis, that axis is not clamped.
-        Vector2 value2 = (rect - Mask) / 2;
-        if (value2.x >= 0)
+        Vector2 halfOverhang = (rect - Mask) / 2;
+        if (halfOverhang.x >= 0)
         {
-            if (Distance.x > value2.x)
-                Image_Picture.transform.position -= new Vector3(Distance.x - value2.x, 0, 0);
-            else if (Distance.x < -value2.x)
-                Image_Picture.transform.position -= new Vector3(Distance.x + value2.x, 0, 0);
+            if (Distance.x > halfOverhang.x)
+                Image_Picture.transform.position -= new Vector3(Distance.x - halfOverhang.x, 0, 0);
+            else if (Distance.x < -halfOverhang.x)
+                Image_Picture.transform.position -= new Vector3(Distance.x + halfOverhang.x, 0, 0);
         }
 
-        if (value2.y >= 0)
+        if (halfOverhang.y >= 0)
         {
-            if (Distance.y > value2.y)
-                Image_Picture.transform.position -= new Vector3(0, Distance.y - value2.y, 0);
-            else if (Distance.y < -value2.y)
-                Image_Picture.transform.position -= new Vector3(0, Distance.y + value2.y, 0);
+            if (Distance.y > halfOverhang.y)
+                Image_Picture.transform.position -= new Vector3(0, Distance.y - halfOverhang.y, 0);
+            else if (Distance.y < -halfOverhang.y)
+                Image_Picture.transform.position -= new Vector3(0, Distance.y + halfOverhang.y, 0);
         }
     }
     void Picture_Resize()
@@ -408,7 +408,7 @@ public class _MainScene_Custom_0 : MonoBehaviour
         float maskWidth = Mask_Picture.lossyScale.x * Mask_Picture.rect.width;
         float widthCheck = Image_Picture.transform.lossyScale.x * Image_Picture.rectTransform.rect.width;
 
-        float maskHeigth = Mask_Picture.lossyScale.y * Mask_Picture.rect.height;
+        float maskHeight = Mask_Picture.lossyScale.y * Mask_Picture.rect.height;
         float heightCheck = Image_Picture.transform.lossyScale.y * Image_Picture.rectTransform.rect.height;
 
         float rota = Mathf.Abs(Mathf.Round(Image_Picture.transform.localEulerAngles.z));
@@ -427,9 +427,9 @@ public class _MainScene_Custom_0 : MonoBehaviour
 
             heightCheck *= value;
         }
-        if (heightCheck <= maskHeigth)
+        if (heightCheck <= maskHeight)
         {
-            float value = maskHeigth / heightCheck;
+            float value = maskHeight / heightCheck;
             Image_Picture.transform.localScale *= value;
         }
     }
@@ -456,7 +456,7 @@ public class _MainScene_Custom_0 : MonoBehaviour
         float maskWidth = Mask_Picture.lossyScale.x * Mask_Picture.rect.width;
         float widthCheck = Image_Picture.transform.lossyScale.x * Image_Picture.rectTransform.rect.width;
 
-        float maskHeigth = Mask_Picture.lossyScale.y * Mask_Picture.rect.height;
+        float maskHeight = Mask_Picture.lossyScale.y * Mask_Picture.rect.height;
         float heightCheck = Image_Picture.transform.lossyScale.y * Image_Picture.rectTransform.rect.height;
 
         // On load the image is only shrunk so the whole picture fits the mask. Picture_Resize then
@@ -468,9 +468,9 @@ public class _MainScene_Custom_0 : MonoBehaviour
 
             heightCheck *= value;
         }
-        if (heightCheck > maskHeigth)
+        if (heightCheck > maskHeight)
         {
-            float value = maskHeigth / heightCheck;
+            float value = maskHeight / heightCheck;
             Image_Picture.transform.localScale *= value;
         }
     }

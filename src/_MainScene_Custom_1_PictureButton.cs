@@ -21,11 +21,6 @@ public class _MainScene_Custom_1_PictureButton : MonoBehaviour, IPointerDownHand
     {
         Rect = GetComponent<RectTransform>();
         image = GetComponent<Image>();
-
-        // mSize is computed from the world-scaled rect but never stored or used afterwards.
-        Vector2 mSize = Rect.rect.max - Rect.rect.min;
-        mSize.x *= Rect.lossyScale.x;
-        mSize.y *= Rect.lossyScale.y;
     }
 
     void Update()
@@ -57,26 +52,25 @@ public class _MainScene_Custom_1_PictureButton : MonoBehaviour, IPointerDownHand
             DistancePrev = Distance;
         }
 
-        // Spreading fingers grows the image despite the ZoomOut name; 150 px of spread adds 1.0 to
-        // the scale.
+        // Spreading fingers grows the image; 150 px of spread adds 1.0 to the scale.
         if (Distance > DistancePrev)
         {
-            ZoomOut(Distance - DistancePrev);
+            ScaleUp(Distance - DistancePrev);
         }
         else if (Distance < DistancePrev)
         {
-            ZoomIn(DistancePrev - Distance);
+            ScaleDown(DistancePrev - Distance);
         }
 
         DistancePrev = Distance;
     }
 
-    void ZoomOut(float dis)
+    void ScaleUp(float dis)
     {
         transform.localScale += new Vector3(dis / 150, dis / 150, 0);
     }
 
-    void ZoomIn(float dis)
+    void ScaleDown(float dis)
     {
         // Clamped at 0.01 so the scale never reaches zero or goes negative and flips the image.
         float Scale = transform.localScale.x - dis / 150;

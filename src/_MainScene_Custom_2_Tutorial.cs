@@ -23,7 +23,7 @@ public class _MainScene_Custom_2_Tutorial : MonoBehaviour
         }
         else
         {
-            _1_Disalbe_Tutorial();
+            _1_Disable_Tutorial();
         }
     }
 
@@ -37,7 +37,7 @@ public class _MainScene_Custom_2_Tutorial : MonoBehaviour
         {
             // Any stored value works; only the key's presence is checked in Awake.
             PlayerPrefs.SetString("Check_CustomTutorial", "Check_CustomTutorial");
-            _1_Disalbe_Tutorial();
+            _1_Disable_Tutorial();
         }
     }
 
@@ -47,8 +47,7 @@ public class _MainScene_Custom_2_Tutorial : MonoBehaviour
 
         // Moving the photo to the exit button's sibling index puts it in that slot in the draw
         // order, so the tutorial overlay layers around it.
-        int index = image_Button_Exit.transform.GetSiblingIndex();
-        MaskedPicture.SetSiblingIndex(index);
+        MaskedPicture.SetSiblingIndex(image_Button_Exit.transform.GetSiblingIndex());
 
         Tutorial.SetActive(true);
 
@@ -56,7 +55,7 @@ public class _MainScene_Custom_2_Tutorial : MonoBehaviour
         Tutorial_CheckTouch.gameObject.SetActive(true);
     }
 
-    void _1_Disalbe_Tutorial()
+    void _1_Disable_Tutorial()
     {
         image_Button_Exit.enabled = false;
 

@@ -288,7 +288,6 @@ public class _MainScene_Skin_0 : MonoBehaviour
 
         _Singleton<_Main_Manager_1_Event>._Instance._Event_Touch_Enable();
         checkCor = false;
-        yield break;
     }
 
     /// <summary>
@@ -327,11 +326,10 @@ public class _MainScene_Skin_0 : MonoBehaviour
         Base.localScale = Vector3.one * Scale_0;
 
         _Singleton<_Main_Manager_1_Event>._Instance._Event_Touch_Enable();
-        // Deactivating here ends this coroutine at its next yield, so checkCor is reset before
-        // then by the next OnEnable path only through StopAllCoroutines and the new open.
+        // Deactivating ends this coroutine at its next yield; none follows, so checkCor is still
+        // reset.
         gameObject.SetActive(false);
         checkCor = false;
-        yield break;
     }
 
     /// <summary>
@@ -445,8 +443,7 @@ public class _MainScene_Skin_0 : MonoBehaviour
         _Main_Manager_3_Popup Popup = _Singleton<_Main_Manager_3_Popup>._Instance;
         if (index_touch >= startIndex || index_touch == 0)
         {
-            bool check = _Singleton<_Manager_1_Skin>._Instance._Check_Enable_Open_Skin(index_touch);
-            if (check)
+            if (_Singleton<_Manager_1_Skin>._Instance._Check_Enable_Open_Skin(index_touch))
             {
                 Popup._OpenPopup_7_ChallengeSkin_Open(index_touch, true);
 
@@ -740,8 +737,6 @@ public class _MainScene_Skin_0 : MonoBehaviour
         _Singleton<_Main_Manager_1_Event>._Instance.timer_Open_RewardVideo = 90;
 
         Popup_Theme_BonusStar.transform.parent.gameObject.SetActive(false);
-
-        yield break;
     }
 
     public void _Button_Theme_Video_BonusStar_Exit()
@@ -820,8 +815,6 @@ public class _MainScene_Skin_0 : MonoBehaviour
             // Deactivation triggers OnDisable, which reads Check_Video_Rewarded set above.
             gameObject.SetActive(false);
         }
-
-        yield break;
     }
 
     public void _Button_Exit()
@@ -884,7 +877,5 @@ public class _MainScene_Skin_0 : MonoBehaviour
         {
             trf.parent.gameObject.SetActive(false);
         }
-
-        yield break;
     }
 }

@@ -163,29 +163,29 @@ public class _MainScene_Skin_1_SelectSkin : MonoBehaviour
             isSlotMoving = false;
             return;
         }
-        Vector3 trf = Vector3.zero;
+        Vector3 step = Vector3.zero;
         // Within one frame's step the last move snaps exactly to 0, so the centred test can
         // succeed.
         if (Mathf.Abs(positionX) <= Width * Time.deltaTime)
         {
-            trf = Vector3.right * -positionX;
+            step = Vector3.right * -positionX;
         }
         else
         {
             isSlotMoving = true;
             if (positionX < 0)
             {
-                trf = Vector3.right * (Width * Time.deltaTime);
+                step = Vector3.right * (Width * Time.deltaTime);
             }
             else
             {
-                trf = Vector3.right * (-Width * Time.deltaTime);
+                step = Vector3.right * (-Width * Time.deltaTime);
             }
         }
 
         for (int i = 0; i < listButton.Count; i++)
         {
-            listButton[i].transform.localPosition += trf;
+            listButton[i].transform.localPosition += step;
         }
     }
 
@@ -196,9 +196,8 @@ public class _MainScene_Skin_1_SelectSkin : MonoBehaviour
             return;
         }
 
-        Vector3 tmp = Rect.lossyScale;
         // Drag is in screen units; dividing by the lossy scale turns it into local units.
-        DragValue /= tmp.x;
+        DragValue /= Rect.lossyScale.x;
         for (int i = 0; i < listButton.Count; i++)
         {
             listButton[i].transform.localPosition += new Vector3(DragValue, 0, 0);
@@ -223,12 +222,12 @@ public class _MainScene_Skin_1_SelectSkin : MonoBehaviour
                 listButton[i].transform.localPosition =
                     listButton[_Index].transform.localPosition + new Vector3(Width, 0, 0);
 
-                int Index_2 = listButton[_Index]._Get_Index() + 1;
-                if (Index_2 >= indexRange)
+                int skinIndex = listButton[_Index]._Get_Index() + 1;
+                if (skinIndex >= indexRange)
                 {
-                    Index_2 -= indexRange;
+                    skinIndex -= indexRange;
                 }
-                listButton[i]._InitSetting(Index_2);
+                listButton[i]._InitSetting(skinIndex);
             }
             else if (listButton[i].transform.localPosition.x > 2.1f * Width)
             {
@@ -240,12 +239,12 @@ public class _MainScene_Skin_1_SelectSkin : MonoBehaviour
                 listButton[i].transform.localPosition =
                     listButton[_Index].transform.localPosition - new Vector3(Width, 0, 0);
 
-                int Index_2 = listButton[_Index]._Get_Index() - 1;
-                if (Index_2 < 0)
+                int skinIndex = listButton[_Index]._Get_Index() - 1;
+                if (skinIndex < 0)
                 {
-                    Index_2 += indexRange;
+                    skinIndex += indexRange;
                 }
-                listButton[i]._InitSetting(Index_2);
+                listButton[i]._InitSetting(skinIndex);
             }
 
             float positionX = listButton[i].transform.localPosition.x;

@@ -92,13 +92,13 @@ public class _MainScene_Skin_2_DragButton_1_Player : _MainScene_Skin_2_DragButto
 
         if (PlayerPrefs.HasKey(_Singleton<_Manager_1_Skin>._Instance.Skin_Player[_Skin._Index].Name)) return;
 
-        int c_Value = _Singleton<_Manager_1_Skin>._Instance.GetSkinValue_Player(_Skin._Index);
+        int price = _Singleton<_Manager_1_Skin>._Instance.GetSkinValue_Player(_Skin._Index);
         // A price of zero keeps the star and price hidden.
-        if (c_Value == 0) return;
+        if (price == 0) return;
 
         Value.gameObject.SetActive(true);
         Star.SetActive(true);
-        Value._SetValue(c_Value);
+        Value._SetValue(price);
     }
     void InitSetting_Name()
     {

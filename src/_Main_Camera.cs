@@ -18,9 +18,8 @@ public class _Main_Camera : MonoBehaviour
         // 1.5, enlarging camera size, background, player anchor scale and anchor height.
         float Rate = 1080f / this.Hierarchy_Canvas.rect.width;
         this.GetComponent<Camera>().orthographicSize *= Rate;
-        _Main_Manager_2_Background backgroundManager = _Main_Manager_2_Background._Instance;
         Background.localScale = Vector3.one * Rate;
-        this.PlayerAnchor.transform.localScale = Vector3.one * Rate;
+        this.PlayerAnchor.localScale = Vector3.one * Rate;
         Vector3 Posi = this.PlayerAnchor.position;
         this.PlayerAnchor.position = new Vector3(Posi.x, Posi.y * Rate, Posi.z);
     }

@@ -33,7 +33,7 @@ public class _Main_Manager_1_Event : _Singleton<_Main_Manager_1_Event>
         MainScene.gameObject.SetActive(true);
         GameScene.gameObject.SetActive(false);
         BlockScreen.enabled = false;
-        canvas = GameObject.Find("Canvas").gameObject;
+        canvas = GameObject.Find("Canvas");
     }
     void Update()
     {
@@ -90,16 +90,16 @@ public class _Main_Manager_1_Event : _Singleton<_Main_Manager_1_Event>
     /// </summary>
     private void SetBlocksParent()
     {
-        Transform canvaseTRF = this.canvas.transform;
-        if (this.BlockScreen.transform.parent == canvaseTRF)
+        Transform canvasTRF = this.canvas.transform;
+        if (this.BlockScreen.transform.parent == canvasTRF)
         {
             this.BlockScreen.transform.SetParent(this.GameScene.transform);
             this.BlockTouch.transform.SetParent(this.GameScene.transform);
         }
         else
         {
-            this.BlockScreen.transform.SetParent(canvaseTRF);
-            this.BlockTouch.transform.SetParent(canvaseTRF);
+            this.BlockScreen.transform.SetParent(canvasTRF);
+            this.BlockTouch.transform.SetParent(canvasTRF);
         }
     }
     public void _SetJoysticPadOrder_Last()
@@ -164,7 +164,7 @@ public class _Main_Manager_1_Event : _Singleton<_Main_Manager_1_Event>
         Vector3 Ori_Custom = Custom.localPosition;
         Vector3 Ori_RewardVideo = RewardVideo.localPosition;
 
-        Image Start = Buttons.GetChild(3).GetChild(0).GetComponent<Image>();
+        Image Image_Start = Buttons.GetChild(3).GetChild(0).GetComponent<Image>();
 
         yield return null;
         float timer = 0.5f;
@@ -183,7 +183,7 @@ public class _Main_Manager_1_Event : _Singleton<_Main_Manager_1_Event>
             Skin.localPosition += movement;
             Custom.localPosition += movement;
             RewardVideo.localPosition += movement;
-            Start.color -= new Color(0f, 0f, 0f, dTime / 0.5f);
+            Image_Start.color -= new Color(0f, 0f, 0f, dTime / 0.5f);
 
             Title_Main.color -= new Color(0f, 0f, 0f, dTime / 0.5f);
             Title_Sub_Stage.color -= new Color(0f, 0f, 0f, dTime / 0.5f);
@@ -206,13 +206,13 @@ public class _Main_Manager_1_Event : _Singleton<_Main_Manager_1_Event>
         this.JoystickPad.transform.SetParent(this.GameScene.transform);
         this._SetJoysticPadOrder_2();
 
-        Option.transform.localPosition = Ori_Option;
-        Ranking.transform.localPosition = Ori_Ranking;
+        Option.localPosition = Ori_Option;
+        Ranking.localPosition = Ori_Ranking;
         RemoveAds.localPosition = Ori_RemoveAds;
-        Skin.transform.localPosition = Ori_Skin;
-        Custom.transform.localPosition = Ori_Custom;
+        Skin.localPosition = Ori_Skin;
+        Custom.localPosition = Ori_Custom;
         RewardVideo.localPosition = Ori_RewardVideo;
-        Start.color = Color.white;
+        Image_Start.color = Color.white;
 
         Title_Main.color = Color.white;
         Title_Sub_Stage.color = Color.white;

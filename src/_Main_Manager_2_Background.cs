@@ -40,12 +40,12 @@ public class _Main_Manager_2_Background : _Singleton<_Main_Manager_2_Background>
         {
 			// FindObjectsOfTypeAll also returns inactive objects, so icons inside hidden menus are
 			// included.
-			var temp = Resources.FindObjectsOfTypeAll(typeof(_Image)) as _Image[];
-			for(int i = 0; i < temp.Length; i++)
+			var Array_Image = Resources.FindObjectsOfTypeAll(typeof(_Image)) as _Image[];
+			for(int i = 0; i < Array_Image.Length; i++)
             {
-				if(temp[i].Type == _Image.Type_Skin.Player)
+				if(Array_Image[i].Type == _Image.Type_Skin.Player)
                 {
-					listImage_Player.Add(temp[i]);
+					listImage_Player.Add(Array_Image[i]);
 				}
             }
         }
@@ -83,12 +83,12 @@ public class _Main_Manager_2_Background : _Singleton<_Main_Manager_2_Background>
 	{
 		if (listImage_Stage.Count == 0)
 		{
-			var temp = Resources.FindObjectsOfTypeAll(typeof(_Image)) as _Image[];
-			for (int i = 0; i < temp.Length; i++)
+			var Array_Image = Resources.FindObjectsOfTypeAll(typeof(_Image)) as _Image[];
+			for (int i = 0; i < Array_Image.Length; i++)
 			{
-				if (temp[i].Type == _Image.Type_Skin.Stage)
+				if (Array_Image[i].Type == _Image.Type_Skin.Stage)
 				{
-					listImage_Stage.Add(temp[i]);
+					listImage_Stage.Add(Array_Image[i]);
 				}
 			}
 		}
