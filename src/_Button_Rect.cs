@@ -11,24 +11,24 @@ public class _Button_Rect : _Button
 
     protected override void Start()
     {
-        Vector2 Pos = Rect.rect.max - Rect.rect.min;
-        Pos.x *= Rect.lossyScale.x;
-        Pos.y *= Rect.lossyScale.y;
+        Vector2 Size = Rect.rect.max - Rect.rect.min;
+        Size.x *= Rect.lossyScale.x;
+        Size.y *= Rect.lossyScale.y;
 
-        RectX = Pos.x / 2.0f;
-        RectY = Pos.y / 2.0f;
+        RectX = Size.x / 2.0f;
+        RectY = Size.y / 2.0f;
     }
 
     protected override bool CheckIn(Vector2 touch)
     {
         // Relative to the pivot position, so the test assumes a centred pivot.
-        Vector2 _toucch = touch - (Vector2)Rect.position;
+        Vector2 offset = touch - (Vector2)Rect.position;
 
-        if (Mathf.Abs(_toucch.x) > RectX)
+        if (Mathf.Abs(offset.x) > RectX)
         {
             return false;
         }
-        if (Mathf.Abs(_toucch.y) > RectY)
+        if (Mathf.Abs(offset.y) > RectY)
         {
             return false;
         }

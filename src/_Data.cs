@@ -215,23 +215,23 @@ public class _Data : _Singleton<_Data>
             if (index != 1 || index != 2)
             {
                 string Category = "open";
-                string Action = "yes ";
+                string Label = "yes ";
 
                 if(index == 0)
                 {
                     Category += "Photo2";
-                    Action += "photo2";
+                    Label += "photo2";
                 }
                 else
                 {
                     // Substring(7) drops the first seven characters of the skin name, so every
                     // name other than index 0 must be longer than seven characters.
                     Category += _Manager_1_Skin._Instance.Skin_Player[index].Name.Substring(7);
-                    Action += _Manager_1_Skin._Instance.Skin_Player[index].Name.Substring(7).ToLower();
-                    if(Action == "yes tigerw") Action = "yes tigerW";
+                    Label += _Manager_1_Skin._Instance.Skin_Player[index].Name.Substring(7).ToLower();
+                    if(Label == "yes tigerw") Label = "yes tigerW";
                 }
 
-                _Manager_8_GoogleAnalytics._Instance._LogEvent(Action: "Character", Category: Category, Label: Action);
+                _Manager_8_GoogleAnalytics._Instance._LogEvent(Action: "Character", Category: Category, Label: Label);
             }
         }
 

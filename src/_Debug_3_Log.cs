@@ -109,8 +109,7 @@ public class _Debug_3_Log : MonoBehaviour
             return;
         }
 
-        float FinalFPS = (float)FPS_Count / FPS_timer;
-        Value_FPS._SetValue((int)((float)FPS_Count / FPS_timer));
+        Value_FPS._SetValue((int)(FPS_Count / FPS_timer));
 
         FPS_Count = 0;
         FPS_timer = 0;
@@ -149,22 +148,22 @@ public class _Debug_3_Log : MonoBehaviour
         }
 
         Text_PlayTime.text = Number_PlayTime.ToString();
-        _Data _Instance = _Data._Instance;
-        Text_Time_Total_Day.text = _Instance.TotalTime_Day.ToString();
-        Text_Time_Total_Hour.text = _Instance.TotalTime_Hour.ToString();
-        Text_Time_Total_Min.text = _Instance.TotalTime_Min.ToString();
-        Text_Time_Total_Sec.text = ((int)_Instance.TotalTime_Sec).ToString();
+        _Data data = _Data._Instance;
+        Text_Time_Total_Day.text = data.TotalTime_Day.ToString();
+        Text_Time_Total_Hour.text = data.TotalTime_Hour.ToString();
+        Text_Time_Total_Min.text = data.TotalTime_Min.ToString();
+        Text_Time_Total_Sec.text = ((int)data.TotalTime_Sec).ToString();
 
         // Average time per play is total seconds divided by the play count.
-        Timer_Time_Average._SetTimer((float)_Instance._GetTotalTime_inSec() / (float)Number_PlayTime);
+        Timer_Time_Average._SetTimer((float)data._GetTotalTime_inSec() / Number_PlayTime);
 
         int Number_GetStar_InGame = PlayerPrefs.GetInt("Number_GetStar_inGame", 0);
         Text_Star_Total_inGame.text = Number_GetStar_InGame.ToString();
-        Text_Star_Average_inGame.text = ((float)Number_GetStar_InGame / (float)Number_PlayTime).ToString("N1");
+        Text_Star_Average_inGame.text = ((float)Number_GetStar_InGame / Number_PlayTime).ToString("N1");
 
         int Number_GetStar_Bonus = PlayerPrefs.GetInt("Number_GetStar_Bonus", 0);
         Text_Star_Total_Bonus.text = Number_GetStar_Bonus.ToString();
-        Text_Star_Average_Bonus.text = ((float)Number_GetStar_Bonus / (float)Number_PlayTime).ToString("N1");
+        Text_Star_Average_Bonus.text = ((float)Number_GetStar_Bonus / Number_PlayTime).ToString("N1");
     }
 
 }

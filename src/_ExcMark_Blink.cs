@@ -82,7 +82,5 @@ public class _ExcMark_Blink : MonoBehaviour
 
         // Clearing the handle lets Update start the next cycle on the following frame.
         Coroutine = null;
-
-        yield break;
     }
 }

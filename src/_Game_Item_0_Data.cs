@@ -21,12 +21,12 @@ public class _Game_Item_0_Data : MonoBehaviour {
 
         return false;
     }
-    private void OnTriggerStay2D(Collider2D Player) {
+    private void OnTriggerStay2D(Collider2D coll) {
         if (isTriggered == true)  return;
 
         // Requires the collider's parent to be tagged Player; a collider without a parent would
         // throw here.
-        if (!Player.transform.parent.CompareTag("Player")) return;
+        if (!coll.transform.parent.CompareTag("Player")) return;
 
         isTriggered = true;
 

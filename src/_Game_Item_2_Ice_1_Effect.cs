@@ -51,18 +51,18 @@ public class _Game_Item_2_Ice_1_Effect : MonoBehaviour
 
         // Growth rates per second: radius (2.8 - 0.6) / 1.5 ≈ 1.47, mask distance (4 - 1.7) / 1.5
         // ≈ 1.53.
-        float radi = (Radi_1 - Radi_0) / Time_Spread;
-        float dist = (Dist_1 - Dist_0) / Time_Spread;
+        float Velo_Radi = (Radi_1 - Radi_0) / Time_Spread;
+        float Velo_Dist = (Dist_1 - Dist_0) / Time_Spread;
 
         float timer = 0;
         while (timer < Time_Spread)
         {
             yield return null;
             timer += Time.deltaTime;
-            Coll.radius += radi * Time.deltaTime;
+            Coll.radius += Velo_Radi * Time.deltaTime;
             for (int i = 0; i < Mask.Length; i++)
             {
-                Mask[i].localPosition += Vector3.up * dist * Time.deltaTime;
+                Mask[i].localPosition += Vector3.up * Velo_Dist * Time.deltaTime;
             }
         }
         // Snaps to the exact end values because frame steps overshoot or undershoot the target.

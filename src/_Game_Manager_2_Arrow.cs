@@ -197,7 +197,7 @@ public class _Game_Manager_2_Arrow : _Singleton<_Game_Manager_2_Arrow>
             // 작은 선형.
             for (int j = 0; j < 4; j++)
             {
-                CreateArrow(SpawnArrow_GetRandomPosi(), ((j + 2) * 1f), Target.position, j * Random.Range(-5f, 5f));
+                CreateArrow(SpawnArrow_GetRandomPosi(), j + 2, Target.position, j * Random.Range(-5f, 5f));
                 DebugLogCount++;
                 
                 time_Remain = DelayTime;
@@ -255,7 +255,7 @@ public class _Game_Manager_2_Arrow : _Singleton<_Game_Manager_2_Arrow>
 
         // Same rule as WaitArrowRemain with a fixed quarter. Lv 1 makes 20 arrows, so the
         // formation starts once 5 or fewer remain. From Lv 5 it makes 24 and waits for 6.
-        Number_Arrow_NextStage = (int)((float)Number_Arrow_NextStage * 0.25f);
+        Number_Arrow_NextStage = (int)(Number_Arrow_NextStage * 0.25f);
         yield return null;
 
         while (_Number_Arrow_Remain > Number_Arrow_NextStage)
@@ -316,8 +316,8 @@ public class _Game_Manager_2_Arrow : _Singleton<_Game_Manager_2_Arrow>
             // Int Random.Range excludes the upper bound, so every entry can be drawn. Building the
             // candidates ran none of their code, because an iterator body only starts on its first
             // MoveNext. The unchosen ones are simply dropped.
-            var randam = Random.Range(0, list_Pattern.Count);
-            Coroutine = list_Pattern[randam];
+            var index = Random.Range(0, list_Pattern.Count);
+            Coroutine = list_Pattern[index];
             list_Pattern.Clear();
         }
         
@@ -420,7 +420,7 @@ public class _Game_Manager_2_Arrow : _Singleton<_Game_Manager_2_Arrow>
             // Number_Arrow_NextStage counts arrows made since this formation started, and the wait
             // ends once the live count falls to Ratio of that. Example: Pattern1 at Lv 2 makes 64
             // arrows; 64 × 0.4 = 25.6 truncates to 25, so it waits until 25 or fewer remain.
-            Number_Arrow_NextStage = (int)((float)Number_Arrow_NextStage * Ratio);
+            Number_Arrow_NextStage = (int)(Number_Arrow_NextStage * Ratio);
             while (Number_Arrow_NextStage < _Number_Arrow_Remain)
                 yield return null;
         }
@@ -969,7 +969,7 @@ public class _Game_Manager_2_Arrow : _Singleton<_Game_Manager_2_Arrow>
     private IEnumerator Pattern13(int Lv)
     {
         // (6 + 2 × Lv) rows of 5 arrows, matching the loop below: 40 at Lv 1, 80 at Lv 5.
-        var Number_Arrow = (6 + Lv * 2) * 5 + 0;
+        var Number_Arrow = (6 + Lv * 2) * 5;
 
         // 총 생성숫자 / 관리 갯수 = 30 + 1.
         var Number_Counting = Number_Arrow / 30 + 2;
@@ -1029,7 +1029,7 @@ public class _Game_Manager_2_Arrow : _Singleton<_Game_Manager_2_Arrow>
 
         float Number_Circle = 0.5f + 0.2f * Lv;
         // (int)(32 × (0.5 + 0.2 × Lv)) triples: 22 × 3 = 66 arrows at Lv 1, 48 × 3 = 144 at Lv 5.
-        var Number_Total = (int)((float)index_Max * Number_Circle) * 3;
+        var Number_Total = (int)(index_Max * Number_Circle) * 3;
         var Number_Counting = Number_Total / 30 + 2; // 총 생성숫자 / 관리 갯수 = 30 + 1.
 
         _Game_Arrow_1_Data[] Arrows = new _Game_Arrow_1_Data[Number_Total];
@@ -1061,8 +1061,8 @@ public class _Game_Manager_2_Arrow : _Singleton<_Game_Manager_2_Arrow>
 
             // At Lv 5 speed rises from 4 to 8 over the sequence while the triple's spread narrows
             // from 45° to 20°. Lv 1 keeps 4 and 45°.
-            Speed = 4 + 4 * ((Lv - 1) / 4f) * ((float)j / (float)index_Range);
-            dAngle = 45 - 25f * ((float)j / (float)index_Range) * (Lv - 1) / 4f;
+            Speed = 4 + 4 * ((Lv - 1) / 4f) * ((float)j / index_Range);
+            dAngle = 45 - 25f * ((float)j / index_Range) * (Lv - 1) / 4f;
 
 
             for (int i = -1; i <= 1; i++)
@@ -1094,7 +1094,7 @@ public class _Game_Manager_2_Arrow : _Singleton<_Game_Manager_2_Arrow>
             {
                 // One wait per triple, including before the first. At Lv 5 the wait shrinks from
                 // 0.2 s toward 0.05 s.
-                Interval -= 0.15f * (1f / (float)index_Range) * (Lv - 1) / 4f;
+                Interval -= 0.15f * (1f / index_Range) * (Lv - 1) / 4f;
                 var time_Remain = Interval;
                 while(time_Remain > 0)
                     yield return delayTime(time_Remain, out time_Remain);
@@ -1319,10 +1319,10 @@ public class _Game_Manager_2_Arrow : _Singleton<_Game_Manager_2_Arrow>
     /// </summary>
     private Vector3 SpawnArrow_GetRandomPosi()
     {
-        int Number = Random.Range(0, listPosi.Count);
-        var LastPosi = listPosi[Number];
-        listPosi.RemoveAt(Number);
-        return LastPosi;
+        int index = Random.Range(0, listPosi.Count);
+        var Posi = listPosi[index];
+        listPosi.RemoveAt(index);
+        return Posi;
     }
     #endregion
 
