@@ -193,7 +193,7 @@ public class _Game_Manager_3_Item : _Singleton<_Game_Manager_3_Item>
             // Polygon stages: Num is the side count. The hexagon stages are turned 30 degrees so a
             // side faces the chosen direction.
             int Num = 0;
-            float cos = 0f;
+            float Rotation = 0f;
             switch (index_Stage)
             {
                 case 1:
@@ -204,23 +204,23 @@ public class _Game_Manager_3_Item : _Singleton<_Game_Manager_3_Item>
                     break;
                 case 3: case 5:
                     Num = 6; // 6각
-                    cos = 30f;
+                    Rotation = 30f;
                     break;
             }
 
-            float CanvasAngle = 360f / Num;
+            float anglePerSide = 360f / Num;
 
             RandomDirection
                 = Quaternion.Euler(0f, 0f,
-                cos + CanvasAngle * Random.Range(0, Num));
+                Rotation + anglePerSide * Random.Range(0, Num));
 
             // Radi is the corner distance. Radi*cos(half angle) is the distance to a side's
             // middle, and Radi*sin(half angle) is half a side's length, cut to 90%. Hexagon:
             // 4.746*0.866 is about 4.11 to the side, with an offset of up to ±2.14 along it.
-            float radi = Radi * Mathf.Sin(0.5f * CanvasAngle * 3.141592f / 180f) * 0.9f;
+            float halfSide = Radi * Mathf.Sin(0.5f * anglePerSide * 3.141592f / 180f) * 0.9f;
             Posi = RandomDirection
-                * (-Vector3.up * (Radi * Mathf.Cos(0.5f * CanvasAngle * 3.141592f / 180f) + 1.5f)
-                + new Vector3(Random.Range(-radi, radi), 0f, 0f));
+                * (-Vector3.up * (Radi * Mathf.Cos(0.5f * anglePerSide * 3.141592f / 180f) + 1.5f)
+                + new Vector3(Random.Range(-halfSide, halfSide), 0f, 0f));
             Other.transform.localRotation
                 = RandomDirection;
             

@@ -71,7 +71,6 @@ public class _Game_Menu_GameOver_0 : MonoBehaviour
         _Singleton<_Manager_2_Sound>._Instance.PauseSound();
 
         _Data data = _Singleton<_Data>._Instance;
-        _Game_Data GameData = _Singleton<_Game_Data>._Instance;
 
         // 광고활성화
         Ads_Continue.SetActive(true);
@@ -91,8 +90,8 @@ public class _Game_Menu_GameOver_0 : MonoBehaviour
         else if (_Singleton<_Game_Data>._Instance._State_Continue == _Game_Data._Enum_State_Continue._3_Bonus)
         {
             // 보너스 확률 광고 / 커버 적용
-            Ads_Continue.gameObject.SetActive(false);
-            Ads_Bonus.gameObject.SetActive(true);
+            Ads_Continue.SetActive(false);
+            Ads_Bonus.SetActive(true);
 
             // 안보여줄 숫자들 OFF
             for (int i = 1; i <= 4; i++)

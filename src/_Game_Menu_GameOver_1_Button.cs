@@ -46,10 +46,10 @@ public class _Game_Menu_GameOver_1_Button : MonoBehaviour
             return;
         }
 
-        SpriteState SpriteState = new SpriteState();
+        SpriteState spriteState = new SpriteState();
 
-        SpriteState.pressedSprite = Prefabs_Sprite_PressedImage[indexStage];
-        button.spriteState = SpriteState;
+        spriteState.pressedSprite = Prefabs_Sprite_PressedImage[indexStage];
+        button.spriteState = spriteState;
 
     }
 }

@@ -45,7 +45,7 @@ public class _Game_Player_1_Data : MonoBehaviour {
         if(_Singleton<_Game_Data>._Instance.GameState == _Enum_GameState.PlayerDead) {
             return;
         }
-        // The shield lasts 4 seconds; Updae_Shield counts it down.
+        // The shield lasts 4 seconds; Update_Shield counts it down.
         _Item_Shield_Timer = 4;
         Child_Effect_Shield.SetActive(true);
     }

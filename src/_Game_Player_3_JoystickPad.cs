@@ -103,30 +103,30 @@ public class _Game_Player_3_JoystickPad : MonoBehaviour, IPointerDownHandler, IP
                     Rotation = 30f;
                 }
 
-                float anglePerSkin = 360f / numberOfDirection;
+                float anglePerSide = 360f / numberOfDirection;
                 // Cosine of the half-angle, the apothem-to-vertex ratio, e.g. 8 sides: cos 22.5° ≈
                 // 0.924.
-                float cosAngle = Mathf.Cos(anglePerSkin * 0.5f * 3.141592f / 180);
-                Vector3 Absolute_Nomal = Quaternion.Euler(0, 0, Rotation) * - Vector3.up;
+                float cosAngle = Mathf.Cos(anglePerSide * 0.5f * 3.141592f / 180);
+                Vector3 Absolute_Normal = Quaternion.Euler(0, 0, Rotation) * - Vector3.up;
 
                 // Turns the face normal, starting from straight down, until it points at the
                 // sector that holds the drag.
                 for (int i = 1; i <= numberOfDirection; ++i) {
-                    if (Mathf.Abs(Vector3.Angle(Absolute_Nomal, Direction)) <= anglePerSkin * 0.5f) {
+                    if (Mathf.Abs(Vector3.Angle(Absolute_Normal, Direction)) <= anglePerSide * 0.5f) {
                         break;
                     }
 
-                    Absolute_Nomal = Quaternion.Euler(0, 0, anglePerSkin) * Absolute_Nomal;
+                    Absolute_Normal = Quaternion.Euler(0, 0, anglePerSide) * Absolute_Normal;
                 }
 
-                float dotWithNomal = Vector3.Dot(Absolute_Nomal, Direction);
+                float dotWithNormal = Vector3.Dot(Absolute_Normal, Direction);
                 float dotWithVertex = cosAngle * jsRadi;
 
                 // Past the face, the drag is scaled back to the polygon edge and the pad follows
                 // the leftover.
-                if ( dotWithNomal >= dotWithVertex) {
-                    Rect.transform.position += Direction - Direction * dotWithVertex / dotWithNomal;
-                    Direction *= dotWithVertex / dotWithNomal;
+                if ( dotWithNormal >= dotWithVertex) {
+                    Rect.transform.position += Direction - Direction * dotWithVertex / dotWithNormal;
+                    Direction *= dotWithVertex / dotWithNormal;
                 }
             }
 

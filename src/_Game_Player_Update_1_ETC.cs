@@ -41,7 +41,7 @@ public class _Game_Player_Update_1_ETC : MonoBehaviour {
 
     private void LateUpdate() {
         Update_Movement();
-        Updae_Shield();
+        Update_Shield();
         Update_Potion();
     }
 
@@ -83,7 +83,7 @@ public class _Game_Player_Update_1_ETC : MonoBehaviour {
                             // An arrow that would kill the player is approached in 0.1 steps, so
                             // contact happens at the hit point and the target is reset there
                             // rather than passing through.
-                            for(float time = 0; time < Result[i].distance; time += 0.1f) {
+                            for(float moved = 0; moved < Result[i].distance; moved += 0.1f) {
                                 if( ( TRF.position - (Vector3)Result[i].point ).magnitude < 0.1f  ) {
                                     OnTriggerStay2D(Result[i].collider);
                                     data.Posi_Scaled = TRF.position / data.Field_Radi;
@@ -104,7 +104,7 @@ public class _Game_Player_Update_1_ETC : MonoBehaviour {
         }
         TRF.position = data.Field_Radi * data.Posi_Scaled;
     }
-    private void Updae_Shield() {
+    private void Update_Shield() {
         if (data._Item_Shield_Timer > 0) {
             data._Item_Shield_Timer -= Time.deltaTime;
             if (data._Item_Shield_Timer <= 0) {
@@ -170,13 +170,13 @@ public class _Game_Player_Update_1_ETC : MonoBehaviour {
     /// </summary>
     private void OnTriggerStay2D(Collider2D Col) {
         if (Col.CompareTag("Star")) {
-            _Game_Star_0_Data data = Col.GetComponent<_Game_Star_0_Data>();
-            _Singleton<_Data>._Instance._AddStar(data.Number_of_Star);
+            _Game_Star_0_Data star = Col.GetComponent<_Game_Star_0_Data>();
+            _Singleton<_Data>._Instance._AddStar(star.Number_of_Star);
             // A persistent counter of stars collected during play, kept across sessions in
             // PlayerPrefs.
             int Number = PlayerPrefs.GetInt("Number_GetStar_inGame", 0);
-            PlayerPrefs.SetInt("Number_GetStar_inGame", Number + data.Number_of_Star);
-            _Singleton<_Game_Manager_3_Item>._Instance._Number_getStar += data.Number_of_Star;
+            PlayerPrefs.SetInt("Number_GetStar_inGame", Number + star.Number_of_Star);
+            _Singleton<_Game_Manager_3_Item>._Instance._Number_getStar += star.Number_of_Star;
             Col.transform.localPosition = Vector3.zero;
             Col.gameObject.SetActive(false);
 

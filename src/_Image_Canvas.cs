@@ -39,24 +39,24 @@ public class _Image_Canvas : _Image
         }
         else if (Type == Type_Skin.Language)
         {
-            _Data _Data = _Singleton<_Data>._Instance;
-            if (_Data == null) return;     
+            _Data data = _Singleton<_Data>._Instance;
+            if (data == null) return;     
 
             // Language order is Korean, English, Simplified Chinese, Traditional Chinese,
             // Japanese. Any other language leaves index at -1, and the image stays unchanged.
-            if (_Data.UserLanguage == SystemLanguage.Korean)
+            if (data.UserLanguage == SystemLanguage.Korean)
                 index = 0;
 
-            else if (_Data.UserLanguage == SystemLanguage.English)
+            else if (data.UserLanguage == SystemLanguage.English)
                 index = 1;
 
-            else if (_Data.UserLanguage == SystemLanguage.ChineseSimplified)
+            else if (data.UserLanguage == SystemLanguage.ChineseSimplified)
                 index = 2;
 
-            else if (_Data.UserLanguage == SystemLanguage.ChineseTraditional)
+            else if (data.UserLanguage == SystemLanguage.ChineseTraditional)
                 index = 3;
 
-            else if (_Data.UserLanguage == SystemLanguage.Japanese)
+            else if (data.UserLanguage == SystemLanguage.Japanese)
                 index = 4;
         }
 
