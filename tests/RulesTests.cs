@@ -250,9 +250,10 @@ public class RulesTests
         string[] kinds = { "Item_Shield", "Item_Potion", "Item_Ice", "Item_Laser", "Star_Gold", "Star_Silver", "Star_Bronze" };
         var seen = new List<string>();
         string last = null;
-        for (int f = 0; f < 900 && seen.Count < 5; f++)
+        // frame by frame: a star rolling over the player is taken within a few frames
+        for (int f = 0; f < 6000 && seen.Count < 5; f++)
         {
-            Env.Do("wait 0.1");
+            StandIn.Frame();
             string now = kinds.FirstOrDefault(Env.Active);
             if (now != null && now != last) seen.Add(now);
             last = now;
