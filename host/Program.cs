@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 
 // The start: loads the intro scene, then plays frames at 60 a second of device time, reading
 // commands from standard input, one a line, until input ends.
